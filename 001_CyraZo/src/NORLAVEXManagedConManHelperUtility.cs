@@ -1,0 +1,12 @@
+namespace CyraZo
+{
+    /// <summary>
+    /// Has no state or members yet; construction does nothing.
+    /// </summary>
+    public class NORLAVEXManagedConManHelperUtility
+    {
+        public NORLAVEXManagedConManHelperUtility()
+        {
+        }
+    }
+}

@@ -1,0 +1,330 @@
+using ConMan;
+using std;
+using System.Runtime.InteropServices;
+using NORLAVEXWinExceptions;
+using static CyraZo.ExternAssign;
+using NORLAVEXWinExtern = CyraZo.ExternAssign;
+
+namespace CyraZo
+{
+    unsafe public partial class NORLAVEXWinCubeProPrinter : NORLAVEXWinFDMPrinterDevice
+    {
+        int m_buildTokenId;
+        bool m_isPrinterFanOn;
+        bool m_isPartsFanOn;
+        string m_wifiSsid;
+        string m_firmwareVersion;
+        int m_leftPrintJetTemp;
+        int m_rightPrintJetTemp;
+        int m_leftTargetPrintJetTemp;
+        int m_rightTargetPrintJetTemp;
+        bool m_isBluetoothOn;
+        string m_buildFileName;
+        NORLAVEXManagedBuildStatusInfo m_buildStatus;
+        NORLAVEXConManManager* m_pConManManager;
+
+        private static string LOG_TAG = "NORLAVEXWinCubeProPrinter";
+
+        /// <summary>
+        /// Get an instance of the ConMan manager first.
+        /// 
+        /// Secondly, retrieve the printer state from back-end, instantiate this printer device on managed layer. 
+        /// </summary>
+        /// <param name="p">Device handle of the printer.</param>
+        public NORLAVEXWinCubeProPrinter(int p) : base()
+        {
+            // Stays false until every step below succeeds, so any exception on the way makes the
+            // finally block release the base object before the exception leaves the constructor.
+            bool thisObjectValid = false;
+
+            try
+            {
+                m_pConManManager = V1.kok(LogLevel.ERR);
+
+                // A negative handle yields a usable object with no handle or device type set and
+                // no state polled; it counts as valid, so nothing is disposed.
+                if (p < 0)
+                {
+                    /* param not valid, nothing to free */
+                    thisObjectValid = true;
+                    return;
+                }
+
+                // Handle and type are set before polling because every query below reads the
+                // device handle back through GetDeviceHandle.
+                SetDeviceHandle(p);
+                SetDeviceType(NORLAVEXWinDeviceTypeId.CUBEPRO);
+
+                /* Update the printer state from arch */
+                UpdatePrinterFromArch();
+                thisObjectValid = true;
+            }
+            finally
+            {
+                /* if this object is not valid, free this whole NORLAVEXWinCubeProPrinter object!! */
+                if (!thisObjectValid)
+                {
+                    base.Dispose(true);
+                }
+            }
+        }
+
+        public virtual int GetPrinterBuildTokenId()
+        {
+            return m_buildTokenId;
+        }
+
+        public virtual void SetPrinterBuildTokenId(int buildTokenId)
+        {
+            this.m_buildTokenId = buildTokenId;
+        }
+
+        public virtual void SetWifiSsid(string ssid)
+        {
+            m_wifiSsid = ssid;
+        }
+
+        public virtual string GetWifiSsid()
+        {
+            return m_wifiSsid;
+        }
+
+        public virtual void SetFirmwareVersion(string firmwareVersion)
+        {
+            m_firmwareVersion = firmwareVersion;
+        }
+
+        public virtual string GetFirmwareVersion()
+        {
+            return m_firmwareVersion;
+        }
+
+        public void SetIsPrinterFanOn([MarshalAs(UnmanagedType.U1)] bool flag)
+        {
+            this.m_isPrinterFanOn = flag;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool GetIsPrinterFanOn()
+        {
+            return m_isPrinterFanOn;
+        }
+
+        public void SetIsPartsFanOn([MarshalAs(UnmanagedType.U1)] bool flag)
+        {
+            this.m_isPartsFanOn = flag;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool GetIsPartsFanOn()
+        {
+            return m_isPartsFanOn;
+        }
+
+        public void SetLeftPrintJetTemp(int* temperature)
+        {
+            this.m_leftPrintJetTemp = *temperature;
+        }
+
+        public int GetLeftPrintJetTemp()
+        {
+            return m_leftPrintJetTemp;
+        }
+
+        public void SetRightPrintJetTemp(int* temperature)
+        {
+            this.m_rightPrintJetTemp = *temperature;
+        }
+
+        public int GetRightPrintJetTemp()
+        {
+            return m_rightPrintJetTemp;
+        }
+
+        public void SetLeftTargetPrintJetTemp(int* temperature)
+        {
+            this.m_leftTargetPrintJetTemp = *temperature;
+        }
+
+        public int GetLeftTargetPrintJetTemp()
+        {
+            return m_leftTargetPrintJetTemp;
+        }
+
+        public void SetRightTargetPrintJetTemp(int* temperature)
+        {
+            m_rightTargetPrintJetTemp = *temperature;
+        }
+
+        public int GetRightTargetPrintJetTemp()
+        {
+            return m_rightTargetPrintJetTemp;
+        }
+
+        public void SetIsBluetoothOn(bool* isBluetoothOn)
+        {
+            this.m_isBluetoothOn = *isBluetoothOn;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        public bool GetIsBluetoothOn()
+        {
+            return m_isBluetoothOn;
+        }
+
+        /// <summary>
+        /// Unlike the Cube3 version, this copy leaves jobID untouched, so m_buildStatus.jobID keeps
+        /// its earlier value.
+        /// </summary>
+        public void SetBuildStatus(NORLAVEXBuildStatusInfo* buildStatus)
+        {
+            m_buildStatus.currentHeight = buildStatus->currentHeight;
+            m_buildStatus.deviceState = (NORLAVEXWinFDMPrinterState)buildStatus->deviceState;
+            m_buildStatus.fileName = new string(V1.gie(&(buildStatus->fileName)));
+            // Only a raw value of exactly 1 counts as on; every other value reads as off.
+            m_buildStatus.isHeaterOn = (buildStatus->isHeaterOn == 1) ? true : false;
+            m_buildStatus.maxHeight = buildStatus->maxHeight;
+            m_buildStatus.percentComplete = buildStatus->percentComplete;
+            m_buildStatus.timeRemaining = buildStatus->timeRemaining;
+            m_buildStatus.totalTime = buildStatus->totalTime;
+        }
+
+        public string GetBuildFileName()
+        {
+            return m_buildFileName;
+        }
+
+        /// 
+        /// <summary>
+        /// Poll printer info from Arch backend service.
+        /// </summary>
+        /// 
+        public void UpdatePrinterFromArch()
+        {
+            // The same order as the Cube3 poll, minus the job id step, since this class has no job
+            // id field.
+            GetPrinterNameFromArch();
+            GetPrinterModelFromArch();
+            GetPrinterNameFromArch();
+            GetPrinterIpAdressFromArch();
+            GetPrinterBuildTokenIdFromArch();
+            GetPrinterHardwareIdFromArch();
+            GetActiveConnectionFromArch();
+            GetAvailableConnectionFromArch();
+            GetPrinterStateFromArch();
+            GetListOfCartriagesFromArch();
+            GetIsPrinterFanOnFromArch();
+            GetIsPartsFanOnFromArch();
+            GetWifiSsidFromArch();
+            GetFirmwareVersionFromArch();
+            GetExtruderTemperaturesFromArch();
+            GetIsBluetoothOnFromArch();
+            GetBuildFileNameFromArch();
+
+        }
+
+        public void ExecuteGetAllDevicePropertiesCmd(int deviceHandle)
+        {
+            // A fresh int is allocated for every command and handed to the service call; nothing
+            // here frees it.
+            int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
+
+            *value = deviceHandle;
+            // Each command asks for the manager afresh, and it uses the handle passed in, not this
+            // object's own handle.
+            V1.koz(V1.kow(V1.kok(LogLevel.ERR)), value);
+        }
+
+        public void ExecuteGetDeviceInfoCmd(int deviceHandle)
+        {
+            int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
+
+            *value = deviceHandle;
+            V1.kpb(V1.kow(V1.kok(LogLevel.ERR)), value);
+        }
+
+        public void ExecuteGetCartridgeInfoCmd(int deviceHandle)
+        {
+            int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
+
+            *value = deviceHandle;
+            V1.koy(V1.kow(V1.kok(LogLevel.ERR)), value);
+        }
+
+        public void ExecuteGetBuildStatusCmd(int deviceHandle)
+        {
+            int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
+
+            *value = deviceHandle;
+            V1.kpe(V1.kow(V1.kok(LogLevel.ERR)), value);
+        }
+
+        public void ExecutePrintCancelCmd(int deviceHandle)
+        {
+            int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
+
+            *value = deviceHandle;
+            V1.kpd(V1.kow(V1.kok(LogLevel.ERR)), value);
+        }
+
+        int GetPrinterBuildTokenIdFromArch()
+        {
+            // Always returns 0 and never touches m_buildTokenId.
+            int buildTokenId = 0;
+
+            return buildTokenId;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        bool GetIsPrinterFanOnFromArch()
+        {
+            // The property queries here go through igc rather than the hcd used by the Cube3
+            // class; only the exact TDSTRUE value maps to true.
+            m_isPrinterFanOn = (V1.krg(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+
+            return m_isPrinterFanOn;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        bool GetIsPartsFanOnFromArch()
+        {
+            m_isPartsFanOn = (V1.krh(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+
+            return m_isPartsFanOn;
+        }
+
+        int GetLeftPrintJetTempFromArch()
+        {
+            m_leftPrintJetTemp = (int)V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+
+            return m_leftPrintJetTemp;
+        }
+
+        int GetRightPrintJetTempFromArch()
+        {
+            m_rightPrintJetTemp = (int)V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+
+            return m_rightPrintJetTemp;
+        }
+
+        [return: MarshalAs(UnmanagedType.U1)]
+        bool GetIsBluetoothOnFromArch()
+        {
+            m_isBluetoothOn = (V1.kro(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+
+            return m_isBluetoothOn;
+        }
+
+        /// <summary>
+        /// Refreshes current and target temperatures for both jets in one pass, asking the service
+        /// once for each value.
+        /// </summary>
+        void GetExtruderTemperaturesFromArch()
+        {
+            m_leftPrintJetTemp = (int)V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = (int)V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftTargetPrintJetTemp = (int)V1.krm(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightTargetPrintJetTemp = (int)V1.krn(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+        }
+    }
+}

@@ -1,0 +1,49 @@
+using System;
+using System.Collections.Generic;
+namespace CyraZo
+{
+    /// <summary>
+    /// The base observer only writes to the console. Subclasses override the overload that matches
+    /// the printer type they care about.
+    /// </summary>
+    public class NORLAVEXWinGetAllPropertiesObserver
+    {
+        public virtual void UpdateActionDeviceStatusObserver(NORLAVEXWinEkocyclePrinter device)
+        {
+            Console.WriteLine("\n\tNORLAVEXWinGetAllPropertiesObserver:: UpdateActionDeviceStatusObserver Done: " + device);
+        }
+        public virtual void UpdateActionDeviceStatusObserver(NORLAVEXWinCubeProPrinter device)
+        {
+            Console.WriteLine("\n\tNORLAVEXWinGetAllPropertiesObserver:: UpdateActionDeviceStatusObserver Done: " + device);
+        }
+        public virtual void UpdateActionDeviceStatusObserver(NORLAVEXWinCube3Printer device)
+        {
+            NORLAVEXWinLogger.LogToConsole(NORLAVEXWinLogLevel.L_VERBOSE, LOG_TAG, "UpdateActionDeviceStatusObserver Done: " + device);
+        }
+        static string LOG_TAG = "NORLAVEXWinGetAllPropertiesObserver";
+    }
+    public class NORLAVEXWinGetAllPropertiesSubject
+    {
+        /// <summary>
+        /// Shared by all instances. Every constructor call replaces the list and drops observers
+        /// attached earlier.
+        /// </summary>
+        static List<NORLAVEXWinGetAllPropertiesObserver> m_observerList;
+        static string LOG_TAG = "NORLAVEXWinGetAllPropertiesSubject";
+        public NORLAVEXWinGetAllPropertiesSubject()
+        {
+            m_observerList = new List<NORLAVEXWinGetAllPropertiesObserver>();
+        }
+
+        /// <summary>
+        /// An instance must be constructed first, because the list is null until then. Always
+        /// returns 0.
+        /// </summary>
+        public static int AttachObservers(NORLAVEXWinGetAllPropertiesObserver obs)
+        {
+            m_observerList.Add(obs);
+            int Success = 0;
+            return Success;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System.Collections.Generic;
+namespace CyraZo
+{
+    public class NORLAVEXWinVitalParametersObserver
+    {
+        public virtual void UpdateActionVitalParametersObserver(NORLAVEXWinCmdIdentifier cmdIdentifier)
+        {
+            // Logs only the device index taken from the command identifier.
+            NORLAVEXWinLogger.LogToConsole(NORLAVEXWinLogLevel.L_VERBOSE, LOG_TAG, "UpdateActionVitalParametersObserver: " + cmdIdentifier.GetDeviceIndex());
+        }
+        static string LOG_TAG = "NORLAVEXWinVitalParametersObserver";
+    }
+    public class NORLAVEXWinVitalParametersSubject
+    {
+        /// <summary>
+        /// Static and replaced by each constructor call, which drops earlier observers.
+        /// </summary>
+        static List<NORLAVEXWinVitalParametersObserver> m_observerList;
+        static string LOG_TAG = "NORLAVEXWinVitalParametersSubject";
+        public NORLAVEXWinVitalParametersSubject()
+        {
+            m_observerList = new List<NORLAVEXWinVitalParametersObserver>();
+        }
+
+        /// <summary>
+        /// Requires a prior constructor call, because the list is null until then. Always returns
+        /// 0.
+        /// </summary>
+        public static int AttachObservers(NORLAVEXWinVitalParametersObserver obs)
+        {
+            m_observerList.Add(obs);
+            int Success = 0;
+            return Success;
+        }
+    }
+}
