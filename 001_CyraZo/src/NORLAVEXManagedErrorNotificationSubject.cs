@@ -25,6 +25,22 @@ namespace CyraZo
             return 0;
         }
 
+        /// <summary>
+        /// pArg points to ConMan's error notification; each observer gets it as a response.
+        /// </summary>
+        unsafe public static void Notify(void* pArg)
+        {
+            if (pArg == null)
+                return;
+            NORLAVEXErrorNotification* pError = (NORLAVEXErrorNotification*)pArg;
+            NORLAVEXMsgErrorPayload payload = new NORLAVEXMsgErrorPayload(pError->code, new string(pError->message), (NORLAVEXMsgErrorCategory)pError->category);
+            foreach (NORLAVEXManagedErrorNotificationObserver obs in m_observerList)
+            {
+                obs.UpdateAction(new NORLAVEXMgdErrorResponse((NORLAVEXMsgMethod)pError->method, pError->deviceHandle, payload));
+            }
+            NORLAVEXWinLogger.LogToConsole(NORLAVEXWinLogLevel.L_VERBOSE, LOG_TAG, "Notify");
+        }
+
         private static string LOG_TAG = "NORLAVEXManagedErrorNotificationSubject";
     }
 }

@@ -20,6 +20,37 @@ namespace CyraZo
         DelegateEventOccurence_cs m_observerDelegateErrorNotification;
 
         /// <summary>
+        /// Creates the five subjects, which start their observer lists, and registers their notify
+        /// methods with ConMan through the delegate fields, which keep them alive.
+        /// </summary>
+        unsafe NORLAVEXWinConManManager(NORLAVEXWinLogLevel logLevel)
+        {
+            m_logLevel = logLevel;
+            m_uiDeviceDetectedSubject = new NORLAVEXWinDeviceDetectedSubject();
+            m_uiDeviceGetAllPropertiesSubject = new NORLAVEXWinGetAllPropertiesSubject();
+            m_uiDeviceStateChangeSubject = new NORLAVEXWinDeviceStateChangeSubject();
+            m_uiVitalParametersSubject = new NORLAVEXWinVitalParametersSubject();
+            m_mgdErrorNotificationSubject = new NORLAVEXManagedErrorNotificationSubject();
+            m_observerDelegateDiscovery = NORLAVEXWinDeviceDetectedSubject.Notify;
+            m_observerDelegateGetAllDeviceProperties = NORLAVEXWinGetAllPropertiesSubject.Notify;
+            m_observerDelegateDeviceConnected = NORLAVEXWinDeviceStateChangeSubject.NotifyConnected;
+            m_observerDelegateDeviceConnectFailed = NORLAVEXWinDeviceStateChangeSubject.NotifyConnectFailed;
+            m_observerDelegateDeviceDisconnected = NORLAVEXWinDeviceStateChangeSubject.NotifyDisconnected;
+            m_observerDelegateVitalParameters = NORLAVEXWinVitalParametersSubject.Notify;
+            m_observerDelegateErrorNotification = NORLAVEXManagedErrorNotificationSubject.Notify;
+
+            ConMan.NORLAVEXConManManager* pConMan = Module1.kok((ConMan.LogLevel)logLevel);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.DEVICE_DETECTED, m_observerDelegateDiscovery);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.GET_ALL_PROPERTIES, m_observerDelegateGetAllDeviceProperties);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.DEVICE_CONNECTED, m_observerDelegateDeviceConnected);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.DEVICE_CONNECT_FAILED, m_observerDelegateDeviceConnectFailed);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.DEVICE_DISCONNECTED, m_observerDelegateDeviceDisconnected);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.VITAL_PARAMETERS, m_observerDelegateVitalParameters);
+            pConMan->RegisterEventObserver(NORLAVEXEventType.ERROR_NOTIFICATION, m_observerDelegateErrorNotification);
+            SetLogLevel(logLevel);
+        }
+
+        /// <summary>
         /// Lazy singleton. The first call creates the manager with verbose logging, and later calls
         /// return the same object.
         /// </summary>
@@ -279,6 +310,7 @@ namespace CyraZo
             int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
             *deviceHandle2 = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
+            pConMan->GetStateScheduler()->ExecutePrinterShutdownCmd(deviceHandle2);
         }
 
         /// <summary>

@@ -20,7 +20,7 @@ namespace CyraZo
         int m_rightTargetPrintJetTemp;
         bool m_isBluetoothOn;
         string m_buildFileName;
-        NORLAVEXManagedBuildStatusInfo m_buildStatus;
+        NORLAVEXManagedBuildStatusInfo m_buildStatus = new NORLAVEXManagedBuildStatusInfo();
         NORLAVEXConManManager* m_pConManManager;
 
         private static string LOG_TAG = "NORLAVEXWinCubeProPrinter";

@@ -2,20 +2,10 @@ using System;
 
 namespace CyraZo
 {
-    /// <summary>
-    /// Unknown is the last member and the default a new device gets before its type is set.
-    /// </summary>
-    public enum NORLAVEXWinDeviceTypeId
-    {
-        CUBE2,
-        eZ,
-        Unknown
-    };
-
     /**
      * The base class for all the devices supported by the NORLAVEXAdapter.
      */
-    public class NORLAVEXWinDevice : IDisposable
+    public partial class NORLAVEXWinDevice : IDisposable
     {
         /**
          * Returns the Device Handle for this device.

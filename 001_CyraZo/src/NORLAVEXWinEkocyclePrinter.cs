@@ -19,7 +19,7 @@ namespace CyraZo
         int m_jobID;
         bool m_isBluetoothOn;
         string m_buildFileName;
-        NORLAVEXManagedBuildStatusInfo m_buildStatus;
+        NORLAVEXManagedBuildStatusInfo m_buildStatus = new NORLAVEXManagedBuildStatusInfo();
         int m_totalRecycledBottles;
         unsafe ConMan.NORLAVEXConManManager* m_pConManManager;
 

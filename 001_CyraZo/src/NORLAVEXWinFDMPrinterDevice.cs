@@ -5,7 +5,7 @@ namespace CyraZo
     /// <summary>
     /// An FDM printer adds a state value and a list of cartridges to the base device details.
     /// </summary>
-    public class NORLAVEXWinFDMPrinterDevice : NORLAVEXWinDevice
+    public partial class NORLAVEXWinFDMPrinterDevice : NORLAVEXWinDevice
     {
         /// <summary>
         /// The list stays null until set or until the first AddCartriage call, so

@@ -45,5 +45,35 @@ namespace CyraZo
             int Success = 0;
             return Success;
         }
+
+        /// <summary>
+        /// pArg points to the device handle. Each observer gets the wrapper of the reported model;
+        /// models without an overload are only logged.
+        /// </summary>
+        unsafe public static void Notify(void* pArg)
+        {
+            if (pArg == null)
+                return;
+            int deviceHandle = *(int*)pArg;
+            switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(deviceHandle))
+            {
+                case NORLAVEXWinDeviceTypeId.CUBE3:
+                    NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(deviceHandle);
+                    foreach (NORLAVEXWinGetAllPropertiesObserver obs in m_observerList)
+                        obs.UpdateActionDeviceStatusObserver(cube3Printer);
+                    break;
+                case NORLAVEXWinDeviceTypeId.CUBEPRO:
+                    NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(deviceHandle);
+                    foreach (NORLAVEXWinGetAllPropertiesObserver obs in m_observerList)
+                        obs.UpdateActionDeviceStatusObserver(cubeProPrinter);
+                    break;
+                case NORLAVEXWinDeviceTypeId.EKOCYCLE:
+                    NORLAVEXWinEkocyclePrinter ekocyclePrinter = new NORLAVEXWinEkocyclePrinter(deviceHandle);
+                    foreach (NORLAVEXWinGetAllPropertiesObserver obs in m_observerList)
+                        obs.UpdateActionDeviceStatusObserver(ekocyclePrinter);
+                    break;
+            }
+            NORLAVEXWinLogger.LogToConsole(NORLAVEXWinLogLevel.L_VERBOSE, LOG_TAG, "Notify: " + deviceHandle);
+        }
     }
 }

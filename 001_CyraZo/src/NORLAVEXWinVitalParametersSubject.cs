@@ -32,5 +32,21 @@ namespace CyraZo
             int Success = 0;
             return Success;
         }
+
+        /// <summary>
+        /// pArg points to ConMan's response: each observer gets its type and device index.
+        /// </summary>
+        unsafe public static void Notify(void* pArg)
+        {
+            NORLAVEXCmdResponse* pResponse = (NORLAVEXCmdResponse*)pArg;
+            foreach (NORLAVEXWinVitalParametersObserver obs in m_observerList)
+            {
+                if (pArg != null)
+                {
+                    obs.UpdateActionVitalParametersObserver(new NORLAVEXWinCmdIdentifier((NORLAVEXWinCmdRespType)pResponse->respType, pResponse->deviceHandle));
+                }
+            }
+            NORLAVEXWinLogger.LogToConsole(NORLAVEXWinLogLevel.L_VERBOSE, LOG_TAG, "Notify");
+        }
     }
 }

@@ -7,19 +7,6 @@ namespace CyraZo
 	public unsafe
 	delegate void DelegateEventOccurence_cs (void* A_0); // void* cannot be used as a type argument
 
-	/// <summary>
-	/// Levels rise in severity from 0 to 4, so a numeric comparison can act as a minimum-level
-	/// filter.
-	/// </summary>
-	public enum NORLAVEXWinLogLevel
-	{
-		L_VERBOSE,
-		L_DEBUG,
-		L_INFO,
-		L_WARNING,
-		L_ERROR
-	};
-
 	public enum NORLAVEXMgdMaterialType
 	{
 		MC_ABS,		//	0
@@ -103,7 +90,8 @@ namespace CyraZo
 	
 		PROJET6000		= 30002,		//	30002
 	
-		GRYPHON			= 31000		//	31000
+		GRYPHON			= 31000,		//	31000
+		eZ
 	}
 
 	public enum NORLAVEXWinLanderPrinterState
