@@ -19,37 +19,37 @@ namespace ZennoRia.Portable
 
             switch (state)
             {
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Heating:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_EXTRUDER_HEATING:
                     result = LocalizationResources.HeatingText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Finished:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_FINISHED:
                     result = LocalizationResources.FinishedText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Homing:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_HOMING:
                     result = LocalizationResources.HomingText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_AuxiliaryHeating:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_AUX_HEATING:
                     result = LocalizationResources.AuxHeatingText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Idle:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_IDLE:
                     result = LocalizationResources.IdleText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Parking:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_PARKING:
                     result = LocalizationResources.ParkingText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Paused:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_PAUSED:
                     result = LocalizationResources.PausedText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Printing:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_PRINTING:
                     result = LocalizationResources.PrintingText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_ProcessingFile:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_PROCESSING_FILE:
                     result = LocalizationResources.ProcessingFileText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_Resuming:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_RESUMING:
                     result = LocalizationResources.ResumingText;
                     break;
-                case NORLAVEXWinFDMPrinterState.NORLAVEXWinFDMPrinterState_TransferFile:
+                case NORLAVEXWinFDMPrinterState.DEVICE_STATE_FILE_TRANSFER:
                     result = LocalizationResources.FileTransferingText;
                     break;
 
@@ -74,25 +74,22 @@ namespace ZennoRia.Portable
 
             switch (type)
             {
-                // Unknown and Cube2Dual both yield an empty string, the same as an unlisted value
-                // via the default branch.
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDeviceTypeId_Unknown:
+                // Unknown yields an empty string, the same as an unlisted value via the default
+                // branch.
+                case NORLAVEXWinDeviceTypeId.Unknown:
                     result = "";
                     break;
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDeviceTypeId_Cube2:
+                case NORLAVEXWinDeviceTypeId.CUBE2:
                     result = "Cube 2";
                     break;
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDeviceTypeId_Cube3:
+                case NORLAVEXWinDeviceTypeId.CUBE3:
                     result = "Cube 3";
                     break;
                 // The CubeTec enum value is shown under the name "CubePro".
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDeviceTypeId_CubeTec:
+                case NORLAVEXWinDeviceTypeId.CUBEPRO:
                     // Model names are fixed literals and are not taken from the localization
                     // resources.
                     result = "CubePro";
-                    break;
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDeviceTypeId_Cube2Dual:
-                    result = "";
                     break;
                 default:
                     break;

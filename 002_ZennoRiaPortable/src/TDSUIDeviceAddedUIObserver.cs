@@ -28,7 +28,7 @@ namespace ZennoRia.Portable
                 // without a command or a message.
                 switch (deviceTypeId)
                 {
-                    case NORLAVEXWinDeviceTypeId.DeviceTypeIdNORLAVEXCube3Peripheral:
+                    case NORLAVEXWinDeviceTypeId.CUBE3:
                         NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(devicehandle);
                         if (cube3Printer != null)
                         {
@@ -48,7 +48,7 @@ namespace ZennoRia.Portable
                         }
                         break;
                     // Same flow as the Cube3 case, using the CubePro printer wrapper.
-                    case NORLAVEXWinDeviceTypeId.DeviceTypeIdNORLAVEXCubeProPeripheral:
+                    case NORLAVEXWinDeviceTypeId.CUBEPRO:
                         NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(devicehandle);
                         if (cubeProPrinter != null)
                         {

@@ -23,7 +23,7 @@ namespace ZennoRia.Portable
             // ignored.
             switch (type)
             {
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDevType_Cube3Printer:
+                case NORLAVEXWinDeviceTypeId.CUBE3:
 
                     NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(deviceHandle);
 
@@ -37,7 +37,7 @@ namespace ZennoRia.Portable
                     }
                     break;
 
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDevType_CubeProPrinter:
+                case NORLAVEXWinDeviceTypeId.CUBEPRO:
 
                     NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(deviceHandle);
 
@@ -69,12 +69,12 @@ namespace ZennoRia.Portable
             int deviceId = -1;
             switch (type)
             {
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDevType_Cube3Printer:
+                case NORLAVEXWinDeviceTypeId.CUBE3:
                     NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(deviceHandle);
                     deviceId = cube3Printer.GetDeviceHandle();
                     break;
 
-                case NORLAVEXWinDeviceTypeId.NORLAVEXWinDevType_CubeProPrinter:
+                case NORLAVEXWinDeviceTypeId.CUBEPRO:
                     NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(deviceHandle);
                     deviceId = cubeProPrinter.GetDeviceHandle();
                     break;

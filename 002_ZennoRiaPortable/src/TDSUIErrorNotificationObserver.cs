@@ -15,37 +15,26 @@ namespace ZennoRia.Portable
 
             switch (command)
             {
-                case NORLAVEXMsgMethod.STOP_NOTI:
+                case NORLAVEXMsgMethod.BUILD_PAUSE:
                     ShowErrorMessage("Error "+errorReponse.GetErrorCode()+" : Build pause command failed.");
                     break;
-                case NORLAVEXMsgMethod.RESUME_NOTI:
+                case NORLAVEXMsgMethod.BUILD_RESUME:
                     ShowErrorMessage("Error " + errorReponse.GetErrorCode() + " : Build resume command failed.");
                     break;
-                case NORLAVEXMsgMethod.STAGE_NOTI:
+                case NORLAVEXMsgMethod.BUILD_START:
                     // Unlike the other cases, a failed build start shows the error text rather
                     // than the numeric code.
                     ShowErrorMessage("Error("+errorReponse.GetErrorMsg()+") : Build start command failed.");
                     break;
-                case NORLAVEXMsgMethod.RENAME_NOTI:
+                case NORLAVEXMsgMethod.DEVICE_RENAME:
                     ShowErrorMessage("Error " + errorReponse.GetErrorCode() + " : Device rename command failed.");
                     break;
-                case NORLAVEXMsgMethod.DISCOVERY_NOTI:
+                case NORLAVEXMsgMethod.DISCOVER_DEVICE:
                     ShowErrorMessage("Error " + errorReponse.GetErrorCode() + " : Device discovery command failed.");
                     break;
-                case NORLAVEXMsgMethod.STATUS_NOTI:
+                case NORLAVEXMsgMethod.GET_DEVICE_STATE:
                     ShowErrorMessage("Error " + errorReponse.GetErrorCode() + " : Device status polling failed.");
                     break;
-                // These commands are listed so that it is explicit that their failures show
-                // nothing; they fall through to default.
-                case NORLAVEXMsgMethod.HARDWARE_NOTI:
-                case NORLAVEXMsgMethod.FILE_NOTI:
-                case NORLAVEXMsgMethod.PRINT_NOTI:
-                case NORLAVEXMsgMethod.OFFSETXYZ_NOTI:
-                case NORLAVEXMsgMethod.EXTFILAMENTSTOP_NOTI:
-                case NORLAVEXMsgMethod.SPOOLCHANGE_NOTI:
-                case NORLAVEXMsgMethod.SPOOLPOSITION_NOTI:
-                case NORLAVEXMsgMethod.EXTFILAMENTSET_NOTI:
-                case NORLAVEXMsgMethod.EXTFILAMENTSELECT_NOTI:
                 default:
                     break;
             }

@@ -28,10 +28,10 @@ namespace ZennoRia.Portable
             NORLAVEXWinDeviceTypeId id = NORLAVEXWinConManManager.GetInstance().GetDeviceType(deviceHandle);
             switch (id)
             {
-                case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                case NORLAVEXWinDeviceTypeId.CUBE3:
                     device = new NORLAVEXWinCube3Printer(deviceHandle);
                     break;
-                case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                case NORLAVEXWinDeviceTypeId.CUBEPRO:
                     device = new NORLAVEXWinCubeProPrinter(deviceHandle);
                     break;
             }
@@ -48,10 +48,10 @@ namespace ZennoRia.Portable
 
             switch (id)
             {
-                case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                case NORLAVEXWinDeviceTypeId.CUBE3:
                     device = new NORLAVEXWinCube3Printer(deviceHandle);
                     break;
-                case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                case NORLAVEXWinDeviceTypeId.CUBEPRO:
                     device = new NORLAVEXWinCubeProPrinter(deviceHandle);
                     break;
             }
@@ -133,10 +133,10 @@ namespace ZennoRia.Portable
 
             switch (printerType)
             {
-                case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1: //Cube 3
+                case NORLAVEXWinDeviceTypeId.CUBE3: //Cube 3
                     printer = new NORLAVEXWinCube3Printer(deviceHandle);
                     break;
-                case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL: //CubePro
+                case NORLAVEXWinDeviceTypeId.CUBEPRO: //CubePro
                     printer = new NORLAVEXWinCubeProPrinter(deviceHandle);
                     break;
             }
@@ -178,7 +178,7 @@ namespace ZennoRia.Portable
         private bool IsCube3Device(int deviceHandle)
         {
             NORLAVEXWinDeviceTypeId printerType = NORLAVEXWinConManManager.GetInstance().GetDeviceType(deviceHandle);
-            if (printerType == NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1) // Cube3
+            if (printerType == NORLAVEXWinDeviceTypeId.CUBE3) // Cube3
             {
                 return true;
             }
@@ -194,7 +194,7 @@ namespace ZennoRia.Portable
         private bool IsCubeProDevice(int deviceHandle)
         {
             NORLAVEXWinDeviceTypeId printerType = NORLAVEXWinConManManager.GetInstance().GetDeviceType(deviceHandle);
-            if (printerType == NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL) // CubePro
+            if (printerType == NORLAVEXWinDeviceTypeId.CUBEPRO) // CubePro
             {
                 return true;
             }
@@ -374,14 +374,14 @@ namespace ZennoRia.Portable
         {
             switch (cmdIdentifier.GetCmd())
             {
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_READ_PRINTER_INFO:
+                case NORLAVEXWinCmdRespType.GET_DEVICE_INFO_RESP:
                     NORLAVEXWinConManManager manager = NORLAVEXWinConManManager.GetInstance();
                     NORLAVEXWinDeviceTypeId id = manager.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     switch (id)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
+                        case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_FMODEL1:
+                        case NORLAVEXWinDeviceTypeId.CUBE2:
                             NORLAVEXWinCube2Printer cube2Printer = new NORLAVEXWinCube2Printer(cmdIdentifier.GetDeviceIndex());
                             int listIndex = GetCurrentPrinter(cube2Printer);
                             _settingsManager.Printers[listIndex].Wifi = cube2Printer.GetWifiSsid();
@@ -390,7 +390,7 @@ namespace ZennoRia.Portable
                             // then builds no device for this type, so it updates nothing further.
                             HandleDeviceInfo(cube2Printer.GetDeviceHandle());
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             try
                             {
                                 NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
@@ -401,7 +401,7 @@ namespace ZennoRia.Portable
                                 //For Automation testing
                             }
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             try
                             {
                                 NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
@@ -414,14 +414,14 @@ namespace ZennoRia.Portable
                             break;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_READ_PRINTER_STATE:
+                case NORLAVEXWinCmdRespType.GET_DEVICE_STATE_RESP:
                     NORLAVEXWinConManManager manager2 = NORLAVEXWinConManManager.GetInstance();
                     NORLAVEXWinDeviceTypeId id2 = manager2.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     switch (id2)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
+                        case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             try
                             {
                                 NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
@@ -436,7 +436,7 @@ namespace ZennoRia.Portable
                                 //For Automation testing
                             }
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             try
                             {
                                 NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
@@ -450,29 +450,29 @@ namespace ZennoRia.Portable
                             break;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_GET_CARTRIDGE:
+                case NORLAVEXWinCmdRespType.GET_CARTRIDGE_INFO_RESP:
                     NORLAVEXWinConManManager manager3 = NORLAVEXWinConManManager.GetInstance();
                     NORLAVEXWinDeviceTypeId id3 = manager3.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     switch (id3)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
+                        case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             NORLAVEXWinCube3Printer printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
                             HandleCartridgeInfo(printer.GetDeviceHandle());
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             NORLAVEXWinCubeProPrinter printer2 = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
                             HandleCartridgeInfo(printer2.GetDeviceHandle());
                             break;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_SAVE_FILE_TIMEOUT:
+                case NORLAVEXWinCmdRespType.PUT_FILE_ABORTED_RESP:
                     // A save timeout only clears the in-progress flag. It shows no message and
                     // does not reset the percentage.
                     PrinterConnectionManager.Instance.IsTransferInProgress = false;
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_BEGIN_TRANSFER:
+                case NORLAVEXWinCmdRespType.DEVICE_NOT_FOUND_RESP:
                     NORLAVEXWinConManManager manager5 = NORLAVEXWinConManManager.GetInstance();
                     NORLAVEXWinDeviceTypeId id5 = manager5.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     // Stays -1 for types other than Cube 3 and CubePro, so no list entry with a
@@ -480,11 +480,11 @@ namespace ZennoRia.Portable
                     int transferringPrinterHandle = -1;
                     switch (id5)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
                             transferringPrinterHandle = cube3Printer.GetDeviceHandle();
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
                             transferringPrinterHandle = cubeProPrinter.GetDeviceHandle();
                             break;
@@ -510,9 +510,9 @@ namespace ZennoRia.Portable
                     PrinterConnectionManager.Instance.IsTransferInProgress = false;
                     PrinterConnectionManager.Instance.TransferPercentage = 0;
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_TRANSFER_TIMEOUT:
+                case NORLAVEXWinCmdRespType.PUT_FILE_FAILED_RESP:
                     NORLAVEXWinDeviceTypeId deviceType = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    if (deviceType == NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1)
+                    if (deviceType == NORLAVEXWinDeviceTypeId.CUBE3)
                     {
                         NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
                         // The failure is reported only if it concerns the currently selected
@@ -529,7 +529,7 @@ namespace ZennoRia.Portable
                         }
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_TRANSFER:
+                case NORLAVEXWinCmdRespType.PUT_FILE_SUCCESS_RESP:
                     // Success is recorded only for a transfer still marked in progress, so a
                     // completion arriving after a timeout is not reported as a success.
                     if (PrinterConnectionManager.Instance.IsTransferInProgress)
@@ -539,7 +539,7 @@ namespace ZennoRia.Portable
                         PrinterConnectionManager.Instance.TransferPercentage = 0;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_TRANSFER_STATUS:
+                case NORLAVEXWinCmdRespType.PUT_FILE_INPROGRESS_RESP:
                     try
                     {
                         // Any earlier success flag is cleared as soon as a progress report
@@ -552,14 +552,14 @@ namespace ZennoRia.Portable
                         NORLAVEXWinDeviceTypeId id4 = manager4.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                         switch (id4)
                         {
-                            case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                            case NORLAVEXWinDeviceTypeId.CUBE3:
                                 // Progress is read for the currently selected printer's handle,
                                 // not for the responding device. The responding device's type only
                                 // picks which printer class to use.
                                 NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(SettingsManager.Instance.CurrentPrinter.DeviceHandle);
                                 PrinterConnectionManager.Instance.TransferPercentage = cube3Printer.GetFileTransferProgress(SettingsManager.Instance.CurrentPrinter.DeviceHandle);
                                 break;
-                            case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                            case NORLAVEXWinDeviceTypeId.CUBEPRO:
                                 NORLAVEXWinCubeProPrinter printer = new NORLAVEXWinCubeProPrinter(SettingsManager.Instance.CurrentPrinter.DeviceHandle);
                                 PrinterConnectionManager.Instance.TransferPercentage = printer.GetFileTransferProgress(SettingsManager.Instance.CurrentPrinter.DeviceHandle);
                                 break;
@@ -570,7 +570,7 @@ namespace ZennoRia.Portable
                         //Automation Testing
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_PRN_NAME_UPDATE:
+                case NORLAVEXWinCmdRespType.GET_DEVICE_RENAME_RESP:
                     // Name updates are treated as Cube 3 regardless of the reported device type.
                     NORLAVEXWinCube3Printer cube3PrinterObj = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
                     if (cube3PrinterObj != null)
@@ -583,14 +583,14 @@ namespace ZennoRia.Portable
                     }
                         
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_READ_FW_INFO:
+                case NORLAVEXWinCmdRespType.GET_ALL_DEVICE_RESP:
                     NORLAVEXWinConManManager manager6 = NORLAVEXWinConManManager.GetInstance();
                     NORLAVEXWinDeviceTypeId id6 = manager6.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     switch (id6)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
+                        case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             try
                             {
                                 NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
@@ -603,7 +603,7 @@ namespace ZennoRia.Portable
                                 //for Automation testing
                             }
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             try
                             {
                                 NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
@@ -616,14 +616,14 @@ namespace ZennoRia.Portable
                             break;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_ENV_READ_TEMP:
+                case NORLAVEXWinCmdRespType.GET_ALL_EXTRUDER_TEMP_RESP:
                     NORLAVEXWinConManManager manager7 = NORLAVEXWinConManManager.GetInstance();
                     NORLAVEXWinDeviceTypeId id7 = manager7.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     switch (id7)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
+                        case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             try
                             {
                                 NORLAVEXWinCube3Printer printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
@@ -634,7 +634,7 @@ namespace ZennoRia.Portable
                                 //For Automation testing
                             }
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             try
                             {
                                 NORLAVEXWinCubeProPrinter printer = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
@@ -647,59 +647,27 @@ namespace ZennoRia.Portable
                             break;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_BUILD_READ_STATUS:
+                case NORLAVEXWinCmdRespType.BUILD_STATUS_RESP:
                     NORLAVEXWinDeviceTypeId id8 = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     switch (id8)
                     {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
+                        case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
+                        case NORLAVEXWinDeviceTypeId.CUBE3:
                             NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
                             HandleBuildStatus(cube3Printer.GetDeviceHandle());
                             break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
+                        case NORLAVEXWinDeviceTypeId.CUBEPRO:
                             NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
                             HandleCubeProBuildStatus(cubeProPrinter.GetDeviceHandle());
                             break;
                     }
                     break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_PRN_READ_BLUETOOTH:
-                    NORLAVEXWinDeviceTypeId id9 = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id9)
-                    {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
-                            return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
-                            NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
-                            int listIndex = GetCurrentPrinter(cube3Printer);
-                            break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
-                            NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
-                            int listIndex2 = GetCurrentPrinter(cubeProPrinter);
-                            break;
-                    }
-                    break;
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_PRN_READ_FAN:
-                    NORLAVEXWinDeviceTypeId id10 = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id10)
-                    {
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_BFDLTA:
-                            return;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1:
-                            NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
-                            int listIndex = GetCurrentPrinter(cube3Printer);
-                            break;
-                        case NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_PCDCXL:
-                            NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
-                            int listIndex2 = GetCurrentPrinter(cubeProPrinter);
-                            break;
-                    }
-                    break;
                 // Same handling as the transfer timeout: the user is notified only for the
                 // selected Cube 3 with a transfer in progress.
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_SAVE_FILE_TIMEOUT_1:
+                case NORLAVEXWinCmdRespType.PUT_FILE_SETUP_FAILED_RESP:
                     NORLAVEXWinDeviceTypeId deviceType1 = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    if (deviceType1 == NORLAVEXWinDeviceTypeId.TDSWIN_DEVTYP_AVRSTY1)
+                    if (deviceType1 == NORLAVEXWinDeviceTypeId.CUBE3)
                     {
                         NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
                         if (SettingsManager.Instance.CurrentPrinter.DeviceHandle == cube3Printer.GetDeviceHandle() && PrinterConnectionManager.Instance.IsTransferInProgress)
@@ -710,11 +678,6 @@ namespace ZennoRia.Portable
                             NotificationManager.Instance.ShowErrorMessage(LocalizationResources.FileTransferFailedText);
                         }
                     }
-                    break;
-                // CubePro firmware info and the response count marker are accepted and ignored.
-                case NORLAVEXWinCmdRespType.TDSWIN_CMDRESP_CUBEPRO_FIRMWARE_INFO:
-                    break;
-                case NORLAVEXWinCmdRespType.TDSWIN_NUM_RESPONSES:
                     break;
             }
         }
