@@ -68,6 +68,8 @@ namespace ZennoRia.Portable
             item.PrinterName = printer.GetDeviceName();
             item.PrinterType = PrinterState.GetType(printer.GetDeviceType());
             item.PrinterStatus = PrinterState.GetStatus(printer.GetDeviceState(), _settingsManager.Printers.IndexOf(item));
+            // The cartridge response fills the cartridge items.
+            NORLAVEXWinConManManager.GetInstance().ExecuteGetCartridgeInfoCmd(printer.GetDeviceHandle());
         }
 
         public void PollBuildStatus(int deviceHandle)

@@ -399,6 +399,7 @@ namespace ZennoRia.Portable
                     else
                     {
 						DeleteModelFile(this.SelectedModels.ElementAt(i));
+						this.SelectedModels.RemoveAt(i);
                     }
                 }
                 ShowHideAppBar();
@@ -472,6 +473,8 @@ namespace ZennoRia.Portable
 							NotifyPropertyChanged("AllModels");
 						}
 					}
+					else
+						i++;
                 }
                 else
                     i++;

@@ -145,10 +145,10 @@ namespace ZennoRia.Portable
             {
                 int listIndex = GetCurrentPrinter(printer);
 
-                // The finished check runs before the status is overwritten, so it compares against
-                // the status from the previous message. The notification therefore fires on the
-                // first update after the printer reported finished while still marked as printing.
-                if (_settingsManager.Printers[listIndex].PrinterStatus == LocalizationResources.FinishedText)
+                // The finished check runs before the status is overwritten, so the printing flag
+                // still holds the previous status. The notification therefore fires on the first
+                // update that reports finished after the printer was marked as printing.
+                if (PrinterState.GetStatus(printer.GetDeviceState(), listIndex) == LocalizationResources.FinishedText)
                 {
                     if (_settingsManager.Printers[listIndex].IsCurrentlyPrinting)
                     {

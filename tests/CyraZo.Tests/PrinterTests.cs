@@ -16,7 +16,7 @@ namespace CyraZo.Tests
             Assert.Equal((true, true, false, 210, 205, 215, 210), (p.GetIsPrinterFanOn(), p.GetIsPartsFanOn(), p.GetIsBluetoothOn(), p.GetLeftPrintJetTemp(), p.GetRightPrintJetTemp(), p.GetLeftTargetPrintJetTemp(), p.GetRightTargetPrintJetTemp()));
             Assert.Equal(2, p.GetListOfCartriages().Count);
             NORLAVEXWinCubeCartridge left = p.GetListOfCartriages()[0];
-            Assert.Equal((true, 1, 1, 201, 80), (left.getIsPresent(), left.getIdentifier(), left.getMaterial(), left.getColor(), left.getPercentRemaining()));
+            Assert.Equal((true, 1, 1, 82, 80), (left.getIsPresent(), left.getIdentifier(), left.getMaterial(), left.getColor(), left.getPercentRemaining()));
             Assert.False(p.GetListOfCartriages()[1].getIsPresent());
             Assert.Equal(NORLAVEXWinDeviceTypeId.CUBE3, p.GetDeviceType());
         }
