@@ -82,7 +82,7 @@ namespace CyraZo.Tests
             Assert.Equal(12u, status.jobID);
             Assert.Equal("gear.cube3", status.fileName);
             Assert.Equal(NORLAVEXWinFDMPrinterState.DEVICE_STATE_PRINTING, status.deviceState);
-            Assert.Equal((3600, 1800, 75, 40.0, 20.0, true), (status.totalTime, status.timeRemaining, status.percentComplete, status.maxHeight, status.currentHeight, status.isHeaterOn));
+            Assert.Equal((190, 95, 75, 40.0, 20.0, true), (status.totalTime, status.timeRemaining, status.percentComplete, status.maxHeight, status.currentHeight, status.isHeaterOn));
             Assert.Equal(75, new NORLAVEXWinCubeProPrinter(0).GetBuildStatus().percentComplete);
         }
 

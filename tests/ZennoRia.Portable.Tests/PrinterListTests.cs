@@ -24,7 +24,7 @@ namespace ZennoRia.Portable.Tests
         {
             PrinterListItem cube3 = Start();
             Assert.Equal(new[] { "Workshop Cube", "Studio Pro" }, Settings.Printers.Select(p => p.PrinterName));
-            Assert.Equal(("Cube 3", "Printing", true, true, 50.0, "30 hours 0 minutes"), (cube3.PrinterType, cube3.PrinterStatus, cube3.IsCurrentlyPrinting, cube3.DisplayPrintProgress, cube3.PrintCompletePercentage, cube3.TimeRemaining));
+            Assert.Equal(("Cube 3", "Printing", true, true, 50.0, "1 hours 35 minutes"), (cube3.PrinterType, cube3.PrinterStatus, cube3.IsCurrentlyPrinting, cube3.DisplayPrintProgress, cube3.PrintCompletePercentage, cube3.TimeRemaining));
             Assert.Equal((80.0, "#FFFF0000", "Red", "PLA"), (cube3.LeftCartridge.CartLevel, cube3.LeftCartridge.ColorCode, cube3.LeftCartridge.ColorName, cube3.LeftCartridge.MaterialType));
             Assert.Equal((0.0, "Transparent", "Unavailable", null), (cube3.RightCartridge.CartLevel, cube3.RightCartridge.ColorCode, cube3.RightCartridge.ColorName, cube3.RightCartridge.MaterialType));
             Assert.Equal(("On", "On", "210", "205", "Off", "workshop", "1.1", true), (cube3.PartFan, cube3.PrintjetFan, cube3.LeftHeater, cube3.RightHeater, cube3.Bluetooth, cube3.Wifi, cube3.Firmware, cube3.FirmwareUpdateAvailable));
