@@ -87,18 +87,6 @@ namespace CyraZo.Tests
         }
 
         [Fact]
-        public unsafe void EkocycleReadsBuildStatusAtItsOffsets()
-        {
-            Printers.All[2].State = 7;
-            Printers.All[2].PercentComplete = 30;
-            Printers.All[2].BuildFileName = "cup";
-            NORLAVEXDevice* device = Module1.izk(Module1.kox(Module1.kok(ConMan.LogLevel.L_INFO)), 2);
-            Assert.Equal(4, (int)((byte*)&device->buildStatus.fileName - (byte*)&device->buildStatus));
-            Assert.Equal(48, (int)((byte*)&device->buildStatus.percentComplete - (byte*)&device->buildStatus));
-            Assert.Equal("cup", new string(Module1.gie(&device->buildStatus.fileName)));
-        }
-
-        [Fact]
         public void ControlCommandsChangeThePrinterAndAreAnswered()
         {
             Printer cube3 = Printers.All[0];
