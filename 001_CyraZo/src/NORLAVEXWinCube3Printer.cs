@@ -228,7 +228,7 @@ namespace CyraZo
             // with what the service reports now.
             GetPrinterNameFromArch();
             GetPrinterModelFromArch();
-            GetPrinterNameFromArch();
+            GetPrinterBrandNameFromArch();
             GetPrinterIpAdressFromArch();
             GetPrinterBuildTokenIdFromArch();
             GetPrinterHardwareIdFromArch();

@@ -205,7 +205,7 @@ namespace CyraZo
             // id field.
             GetPrinterNameFromArch();
             GetPrinterModelFromArch();
-            GetPrinterNameFromArch();
+            GetPrinterBrandNameFromArch();
             GetPrinterIpAdressFromArch();
             GetPrinterBuildTokenIdFromArch();
             GetPrinterHardwareIdFromArch();

@@ -226,7 +226,7 @@ namespace CyraZo
         {
             GetPrinterNameFromArch();
             GetPrinterModelFromArch();
-            GetPrinterNameFromArch();
+            GetPrinterBrandNameFromArch();
             GetPrinterIpAdressFromArch();
             GetPrinterBuildTokenIdFromArch();
             GetPrinterHardwareIdFromArch();

@@ -81,7 +81,7 @@ namespace CyraZo
         {
             GetPrinterNameFromArch(deviceHandle);
             GetPrinterModelFromArch(deviceHandle);
-            GetPrinterNameFromArch(deviceHandle);
+            GetPrinterBrandNameFromArch();
             GetPrinterIpAdressFromArch(deviceHandle);
             GetPrinterBuildTokenIdFromArch(deviceHandle);
             GetPrinterHardwareIdFromArch(deviceHandle);
