@@ -5,14 +5,14 @@ namespace CyraZo
     public class NORLAVEXManagedErrorNotificationSubject
     {
         /// <summary>
-        /// The list is static but reassigned in the instance constructor, so each new subject
-        /// discards observers attached earlier.
+        /// The list is static; the first subject creates it, and a later subject keeps the
+        /// observers attached earlier.
         /// </summary>
         private static List<NORLAVEXManagedErrorNotificationObserver> m_observerList;
 
         public NORLAVEXManagedErrorNotificationSubject()
         {
-            m_observerList = new List<NORLAVEXManagedErrorNotificationObserver>();
+            m_observerList = m_observerList ?? new List<NORLAVEXManagedErrorNotificationObserver>();
         }
 
         /// <summary>

@@ -6,8 +6,8 @@ namespace CyraZo
     unsafe public class NORLAVEXWinDeviceDetectedSubject {
 
         /// <summary>
-        /// Static, yet every new instance replaces it with an empty list, so creating a second
-        /// subject drops all observers attached so far.
+        /// Static; the first instance creates it, so creating a second subject keeps all
+        /// observers attached so far.
         /// </summary>
         private static List<NORLAVEXWinDeviceAddedUIObserver> m_observerList;
 
@@ -15,7 +15,7 @@ namespace CyraZo
 
         public NORLAVEXWinDeviceDetectedSubject()
         {
-            m_observerList = new List<NORLAVEXWinDeviceAddedUIObserver>();
+            m_observerList = m_observerList ?? new List<NORLAVEXWinDeviceAddedUIObserver>();
         }
 
         /// <summary>

@@ -20,14 +20,14 @@ namespace CyraZo
     public class NORLAVEXWinDeviceStateChangeSubject
     {
         /// <summary>
-        /// Static and reset by each constructor call, so observers must be attached after the
-        /// subject is created.
+        /// Static and created by the first constructor call, so observers must be attached after
+        /// a subject is created.
         /// </summary>
         static List<NORLAVEXWinDeviceStateChangeObserver> m_observerList;
         static string LOG_TAG = "NORLAVEXWinDeviceStateChangeSubject";
         public NORLAVEXWinDeviceStateChangeSubject()
         {
-            m_observerList = new List<NORLAVEXWinDeviceStateChangeObserver>();
+            m_observerList = m_observerList ?? new List<NORLAVEXWinDeviceStateChangeObserver>();
         }
 
         /// <summary>

@@ -25,14 +25,14 @@ namespace CyraZo
     public class NORLAVEXWinGetAllPropertiesSubject
     {
         /// <summary>
-        /// Shared by all instances. Every constructor call replaces the list and drops observers
-        /// attached earlier.
+        /// Shared by all instances. The first constructor call creates the list, and later calls
+        /// keep observers attached earlier.
         /// </summary>
         static List<NORLAVEXWinGetAllPropertiesObserver> m_observerList;
         static string LOG_TAG = "NORLAVEXWinGetAllPropertiesSubject";
         public NORLAVEXWinGetAllPropertiesSubject()
         {
-            m_observerList = new List<NORLAVEXWinGetAllPropertiesObserver>();
+            m_observerList = m_observerList ?? new List<NORLAVEXWinGetAllPropertiesObserver>();
         }
 
         /// <summary>

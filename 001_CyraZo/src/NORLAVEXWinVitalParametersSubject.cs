@@ -13,13 +13,13 @@ namespace CyraZo
     public class NORLAVEXWinVitalParametersSubject
     {
         /// <summary>
-        /// Static and replaced by each constructor call, which drops earlier observers.
+        /// Static and created by the first constructor call; later calls keep earlier observers.
         /// </summary>
         static List<NORLAVEXWinVitalParametersObserver> m_observerList;
         static string LOG_TAG = "NORLAVEXWinVitalParametersSubject";
         public NORLAVEXWinVitalParametersSubject()
         {
-            m_observerList = new List<NORLAVEXWinVitalParametersObserver>();
+            m_observerList = m_observerList ?? new List<NORLAVEXWinVitalParametersObserver>();
         }
 
         /// <summary>

@@ -173,7 +173,7 @@ namespace CyraZo.Tests
         }
 
         [Fact]
-        public void DestroyShutsConManDownAndTheNextInstanceIsFresh()
+        public void DestroyShutsConManDownAndTheNextInstanceKeepsEarlierObservers()
         {
             Assert.Same(Manager, NORLAVEXWinConManManager.GetInstance(NORLAVEXWinLogLevel.L_ERROR));
             Manager.ExecuteDeviceConnectCmd(0);
@@ -185,7 +185,7 @@ namespace CyraZo.Tests
             Assert.NotSame(Manager, fresh);
             Assert.Equal(ConMan.LogLevel.L_WARNING, NORLAVEXConManManager.Level);
             fresh.ExecuteDeviceConnectCmd(0);
-            Assert.Equal(new[] { "connected 0" }, Events);
+            Assert.Equal(new[] { "connected 0", "connected 0" }, Events);
         }
     }
 }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Reflection;
 using ConMan;
 using CyraZo;
 using Xunit;
@@ -9,7 +10,7 @@ using Xunit;
 namespace CyraZo.Tests
 {
     /// <summary>
-    /// A fresh manager over the shipped printers, with observers that write down every event they get.
+    /// A fresh manager and observer lists over the shipped printers, with observers that write down every event they get.
     /// </summary>
     public class Recorder : IDisposable
     {
@@ -20,6 +21,8 @@ namespace CyraZo.Tests
         public Recorder()
         {
             NORLAVEXWinConManManager.Destroy();
+            foreach (Type type in typeof(NORLAVEXWinConManManager).Assembly.GetTypes())
+                type.GetField("m_observerList", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             Printers.Reload();
             Manager = NORLAVEXWinConManManager.GetInstance();
             Manager.AttachDeviceAddedUIObserver(new Added(this));

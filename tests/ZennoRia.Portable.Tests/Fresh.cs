@@ -10,7 +10,7 @@ using Xunit;
 namespace ZennoRia.Portable.Tests
 {
     /// <summary>
-    /// Every test starts from new singletons over the shipped printers, with a message service that
+    /// Every test starts from new singletons and observer lists over the shipped printers, with a message service that
     /// writes down what the user is told.
     /// </summary>
     public class Fresh : IErrorNotificationService
@@ -20,6 +20,8 @@ namespace ZennoRia.Portable.Tests
         public Fresh()
         {
             NORLAVEXWinConManManager.Destroy();
+            foreach (Type type in typeof(NORLAVEXWinConManManager).Assembly.GetTypes())
+                type.GetField("m_observerList", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
             Printers.Reload();
             foreach (Type type in typeof(SettingsManager).Assembly.GetTypes())
                 type.GetField("_instance", BindingFlags.Static | BindingFlags.NonPublic)?.SetValue(null, null);
