@@ -116,9 +116,9 @@ namespace ZennoRia.Portable
 
         private int InsertItemAt()
         {
-            // Two slots from the end. With the three defaults (Count 3) this gives 1, so the item
-            // lands after sign-in and ahead of Settings and Help.
-            return this[0].SubMenuItems.Count - _defaultItmeCount;
+            // Two slots from the end, not counting legal pages. With the three defaults (Count 3)
+            // this gives 1, so the item lands after sign-in and ahead of Settings and Help.
+            return this[0].SubMenuItems.Count - _defaultItmeCount - this[0].SubMenuItems.Count(i => i.Id == "privacypolicy" || i.Id == "termsofservice");
         }
     }
 }

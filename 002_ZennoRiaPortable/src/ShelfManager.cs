@@ -84,8 +84,8 @@ namespace ZennoRia.Portable
             {
                 // The getter builds a new collection on every read and also replaces
                 // DisplayAllModels. Adding to the result never changes the shelf. Local models and
-                // models with no path always show. Synced models show only when their path
-                // contains the current user name, so another account's files stay hidden.
+                // models with no path always show. Synced models show only when a user is signed
+                // in and their path contains the user name, so another account's files stay hidden.
                 _displayAllModels = new ObservableCollection<ModelItem>();
                 foreach (ModelItem tempModel in this._allModels)
                 {
@@ -93,14 +93,14 @@ namespace ZennoRia.Portable
                     {
                         _displayAllModels.Add(tempModel);
                     }                     
-                    else if (tempModel.ModelPath.Contains(SettingsManager.Instance.UserName) && tempModel.ModelSourceType == (int)ModelSourceType.Norvirex)
+                    else if (SettingsManager.Instance.UserName != null && tempModel.ModelPath.Contains(SettingsManager.Instance.UserName) && tempModel.ModelSourceType == (int)ModelSourceType.Norvirex)
                     {
                         _displayAllModels.Add(tempModel);
                     }
                         
                 }
                 // Both filters on shows everything, CAD only shows non-cube files, and print only
-                // shows cube files. With neither on, the getter returns null.
+                // shows cube files. With neither on, the getter returns an empty collection.
                 if (this.CadFilterMode && this.PrintFilterMode)
                 {
                     return _displayAllModels;
@@ -131,7 +131,7 @@ namespace ZennoRia.Portable
                     return displayAllModelsTemp;
 
                 }
-                return null;
+                return new ObservableCollection<ModelItem>();
 
             }
             set
@@ -174,7 +174,14 @@ namespace ZennoRia.Portable
                         shelfModel.IsItemSelected = false;
                         shelfModel.EnableSelection = true;
                 }
-                _allModelsStorageService.Save<ObservableCollection<ModelItem>>(_allModels, _allModelsFileName);
+                // While a search narrows the shelf, the snapshot is saved with the models added
+                // since, so hidden models stay in the stored shelf.
+                ObservableCollection<ModelItem> shelf = _allModels;
+                if (_currShelfList != null)
+                {
+                    shelf = new ObservableCollection<ModelItem>(_currShelfList.Union(_allModels));
+                }
+                _allModelsStorageService.Save<ObservableCollection<ModelItem>>(shelf, _allModelsFileName);
             }
         }
 
@@ -273,15 +280,15 @@ namespace ZennoRia.Portable
 		
 
         /// <summary>
-        /// During a search, a new synced model goes into the snapshot only, so it appears and is
-        /// saved once the search ends. Outside a search it is saved at once.
+        /// Once a search has narrowed the shelf, a new synced model goes into the snapshot only, so
+        /// it appears and is saved once the search ends. Otherwise it is saved at once.
         /// </summary>
         public void AddModelfFromNorvirex(ModelItem model)
         {
             bool norvirexModelCached = IsNorvirexModelCached(model);
             if (!norvirexModelCached)
             {
-                if (SearchMode)
+                if (SearchMode && this._currShelfList != null)
                 {
                     _currShelfList.Add(model);
 
@@ -298,14 +305,14 @@ namespace ZennoRia.Portable
         }
 
         /// <summary>
-        /// Synced models are matched by ModelID, not path. During a search the full snapshot is
-        /// checked, not the filtered list.
+        /// Synced models are matched by ModelID, not path. Once a search has narrowed the shelf,
+        /// the full snapshot is checked, not the filtered list.
         /// </summary>
         public bool IsNorvirexModelCached(ModelItem model)
         {
             bool cached = false;
 
-            if (SearchMode)
+            if (SearchMode && this._currShelfList != null)
             {
                 for (int i = 0; i < this._currShelfList.Count; i++)
                 {
@@ -333,12 +340,12 @@ namespace ZennoRia.Portable
         }
 
         /// <summary>
-        /// Returns the first item with the ID regardless of source, or null. During a search the
-        /// full snapshot is searched.
+        /// Returns the first item with the ID regardless of source, or null. Once a search has
+        /// narrowed the shelf, the full snapshot is searched.
         /// </summary>
         public ModelItem GetModelItem(string id)
         {
-            if (SearchMode)
+            if (SearchMode && this._currShelfList != null)
             {
                 foreach (var shelfItem in _currShelfList)
                 {
@@ -422,6 +429,11 @@ namespace ZennoRia.Portable
             {
                 this._allModels.Remove(item);
                 NotifyPropertyChanged("AllModels");
+            }
+            // A search snapshot loses the item too, so ending the search does not bring it back.
+            if (this._currShelfList != null)
+            {
+                this._currShelfList.Remove(item);
             }
 
             if (_allModelsStorageService != null)
@@ -586,7 +598,7 @@ namespace ZennoRia.Portable
             NotifyPropertyChanged("SelectedItemsCount");
 
             // With exactly one selection, a CAD file disables every print file, and a print file
-            // disables every item except models[0]. A print file is therefore selected alone. With
+            // disables every item except itself. A print file is therefore selected alone. With
             // two or more selections the enable flags are left as they are.
             if (this.SelectedModels.Count == 1)
             {
@@ -612,7 +624,7 @@ namespace ZennoRia.Portable
                     }
                     else
                     {
-                        if (!(models[0] == this._allModels.ElementAt(i)))
+                        if (!(SelectedModels.ElementAt(0) == this._allModels.ElementAt(i)))
                         {
                             this._allModels.ElementAt(i).EnableSelection = false;
 

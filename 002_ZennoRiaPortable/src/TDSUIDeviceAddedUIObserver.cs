@@ -14,6 +14,7 @@ namespace ZennoRia.Portable
             {
                 // No device was discovered.
                 PrinterConnectionManager.Instance.ShowNoDeviceDiscoveredFlow();
+                return;
 
             }
             // Printers already held in settings are skipped, so the model is looked up and the

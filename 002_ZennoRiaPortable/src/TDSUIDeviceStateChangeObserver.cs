@@ -85,7 +85,7 @@ namespace ZennoRia.Portable
             {
                 // Saved printers are matched by device handle, so any entry holding the
                 // disconnected handle is dropped.
-                foreach (var printer in _settingsManager.Printers)
+                foreach (var printer in _settingsManager.Printers.ToList())
                 {
                     if (printer.DeviceHandle == deviceId)
                     {

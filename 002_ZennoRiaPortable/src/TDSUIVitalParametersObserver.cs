@@ -1,4 +1,6 @@
 using System;
+using System.Globalization;
+using System.Linq;
 using CyraZo;
 using ZennoRia.Portable.DataModel;
 using ZennoRia.Portable.Resources;
@@ -59,6 +61,10 @@ namespace ZennoRia.Portable
             if (device != null)
             {
                 int listIndex = GetCurrentPrinter(device);
+                if (listIndex == -1)
+                {
+                    return;
+                }
 
                 // The cartridge list is fetched again on every access below. Index 0 is treated as
                 // the left cartridge and index 1 as the right one.
@@ -246,11 +252,12 @@ namespace ZennoRia.Portable
                 _settingsManager.Printers[listIndex].Bluetooth = cube3Printer.GetIsBluetoothOn() ?LocalizationResources.OnText : LocalizationResources.OffText;
                 _settingsManager.Printers[listIndex].Wifi = cube3Printer.GetWifiSsid();
                 _settingsManager.Printers[listIndex].Firmware = cube3Printer.GetFirmwareVersion();
-                // The firmware string from the device is parsed as a float and compared with the
-                // known available version. For example, an installed "1.1" is lower than an
-                // available 1.2, so the update flag is set. The flag is only ever set here, never
-                // cleared.
-                float availableFirmwareVersion = Convert.ToSingle(_settingsManager.Printers[listIndex].Firmware);
+                // The major and minor parts of the firmware string from the device are parsed as
+                // a float, with a dot whatever the culture, and compared with the known available
+                // version. For example, an installed "1.1.5" is lower than an available 1.2, so the
+                // update flag is set. The flag is only ever set here, never cleared.
+                string[] firmwareParts = _settingsManager.Printers[listIndex].Firmware.Split('.');
+                float availableFirmwareVersion = Convert.ToSingle(string.Join(".", firmwareParts.Take(2)), CultureInfo.InvariantCulture);
                 if (_settingsManager.AvailableFirmwareVersion > availableFirmwareVersion)
                 {
                     _settingsManager.Printers[listIndex].FirmwareUpdateAvailable = true;
@@ -316,6 +323,10 @@ namespace ZennoRia.Portable
         {
             NORLAVEXWinCube3Printer printer = new NORLAVEXWinCube3Printer(deviceHandle);
             int listIndex = GetCurrentPrinter(printer);
+            if (listIndex == -1)
+            {
+                return;
+            }
             NORLAVEXManagedBuildStatusInfo buildStatus = printer.GetBuildStatus();
             _settingsManager.Printers[listIndex].TimeRemaining = buildStatus.timeRemaining.ToString();
             // Percentages above 100 are ignored, so the last valid value stays shown. For example,
@@ -334,6 +345,10 @@ namespace ZennoRia.Portable
         {
             NORLAVEXWinCubeProPrinter printer = new NORLAVEXWinCubeProPrinter(deviceHandle);
             int listIndex = GetCurrentPrinter(printer);
+            if (listIndex == -1)
+            {
+                return;
+            }
             NORLAVEXManagedBuildStatusInfo buildStatus = printer.GetBuildStatus();
             _settingsManager.Printers[listIndex].TimeRemaining = buildStatus.timeRemaining.ToString();
             // Unlike the Cube 3 handler, this stores the percentage without an upper bound.
@@ -346,9 +361,9 @@ namespace ZennoRia.Portable
         /// <param name="printer">The printer.</param>
         private int GetCurrentPrinter(NORLAVEXWinDevice printer)
         {
-            // Returns -1 when no list entry has the device's hardware id. Callers index Printers
-            // with the result directly, so an unknown device reaches the catch blocks in the
-            // dispatcher, where there is one.
+            // Returns -1 when no list entry has the device's hardware id. The cartridge, build
+            // status and rename handlers then return; the others index Printers with the result
+            // directly, so an unknown device reaches the catch blocks in the dispatcher.
             int index = -1;
             foreach (PrinterListItem printerListItem in _settingsManager.Printers)
             {
@@ -492,7 +507,7 @@ namespace ZennoRia.Portable
 
                     try
                     {
-                        foreach (PrinterListItem printer in _settingsManager.Printers)
+                        foreach (PrinterListItem printer in _settingsManager.Printers.ToList())
                         {
                             // The entry of the printer that began the transfer is removed from the
                             // list by handle, and the transfer state is then reset to idle at 0
@@ -512,13 +527,14 @@ namespace ZennoRia.Portable
                     break;
                 case NORLAVEXWinCmdRespType.PUT_FILE_FAILED_RESP:
                     NORLAVEXWinDeviceTypeId deviceType = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    if (deviceType == NORLAVEXWinDeviceTypeId.CUBE3)
+                    if (deviceType == NORLAVEXWinDeviceTypeId.CUBE3 || deviceType == NORLAVEXWinDeviceTypeId.CUBEPRO)
                     {
-                        NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
+                        NORLAVEXWinDevice failedPrinter = null;
+                        GetDevice(cmdIdentifier.GetDeviceIndex(), ref failedPrinter);
                         // The failure is reported only if it concerns the currently selected
                         // printer and a transfer was still marked in progress. This stops a late
                         // or repeated timeout from showing a second error.
-                        if (SettingsManager.Instance.CurrentPrinter.DeviceHandle == cube3Printer.GetDeviceHandle() && PrinterConnectionManager.Instance.IsTransferInProgress)
+                        if (SettingsManager.Instance.CurrentPrinter.DeviceHandle == failedPrinter.GetDeviceHandle() && PrinterConnectionManager.Instance.IsTransferInProgress)
                         {
                             PrinterConnectionManager.Instance.IsTransferInProgress = false;
                             PrinterConnectionManager.Instance.TransferPercentage = 0;
@@ -576,6 +592,10 @@ namespace ZennoRia.Portable
                     if (cube3PrinterObj != null)
                     {
                         int listIndex = GetCurrentPrinter(cube3PrinterObj);
+                        if (listIndex == -1)
+                        {
+                            break;
+                        }
                         _settingsManager.Printers[listIndex].PrinterName = cube3PrinterObj.GetDeviceName();
                         // Called after the name is stored so that other printer name displays pick
                         // up the new value.
@@ -664,13 +684,14 @@ namespace ZennoRia.Portable
                     }
                     break;
                 // Same handling as the transfer timeout: the user is notified only for the
-                // selected Cube 3 with a transfer in progress.
+                // selected Cube 3 or CubePro with a transfer in progress.
                 case NORLAVEXWinCmdRespType.PUT_FILE_SETUP_FAILED_RESP:
                     NORLAVEXWinDeviceTypeId deviceType1 = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    if (deviceType1 == NORLAVEXWinDeviceTypeId.CUBE3)
+                    if (deviceType1 == NORLAVEXWinDeviceTypeId.CUBE3 || deviceType1 == NORLAVEXWinDeviceTypeId.CUBEPRO)
                     {
-                        NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
-                        if (SettingsManager.Instance.CurrentPrinter.DeviceHandle == cube3Printer.GetDeviceHandle() && PrinterConnectionManager.Instance.IsTransferInProgress)
+                        NORLAVEXWinDevice failedPrinter = null;
+                        GetDevice(cmdIdentifier.GetDeviceIndex(), ref failedPrinter);
+                        if (SettingsManager.Instance.CurrentPrinter.DeviceHandle == failedPrinter.GetDeviceHandle() && PrinterConnectionManager.Instance.IsTransferInProgress)
                         {
                             PrinterConnectionManager.Instance.IsTransferInProgress = false;
                             PrinterConnectionManager.Instance.TransferPercentage = 0;

@@ -134,17 +134,18 @@ namespace ZennoRia.Portable
                 _currentIndex = 0;
             }
 
-            if (ShelfManager.Instance.IsViewFileMode)
+            if (ShelfManager.Instance.IsViewFileMode && ListOfSelectedModels.Count > 0)
             {
                 // Rename needs a non-sample model whose name differs from SampleFileName, while
-                // delete only needs a non-sample model.
+                // delete only needs a non-sample model. With no selection the options are left as
+                // they are.
                 ShelfManager.Instance.ShowRenameFileOption = (Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName) ? true : false;
                 ShelfManager.Instance.ShowDeleteOption = (Model.ModelSourceType == ModelSourceTypes.Sample) ? false : true;
             }
 
-            // At the first position Previous is never offered, and Next is hidden only when there
-            // is exactly one model.
-            if (ListOfSelectedModels.Count == 1)
+            // At the first position Previous is never offered, and Next is hidden when there is
+            // at most one model.
+            if (ListOfSelectedModels.Count <= 1)
             {
                 PreviousButtonVisibility = false;
                 NextButtonVisibility = false;

@@ -37,6 +37,8 @@ namespace ZennoRia.Portable.Tests
             ModelItem a = new ModelItem { ModelName = "a" }, b = new ModelItem { ModelName = "b" }, sample = new ModelItem { ModelName = "s", ModelSourceType = ModelSourceTypes.Sample };
             ViewFileManager view = ViewFileManager.Instance;
             ShelfManager.Instance.IsViewFileMode = true;
+            view.InitializeViewFile();
+            Assert.False(view.NextButtonVisibility);
             foreach (ModelItem m in new[] { a, b, sample })
                 ShelfManager.Instance.SelectedModels.Add(m);
             Assert.Equal((a, false, true, true, true), (view.Model, view.PreviousButtonVisibility, view.NextButtonVisibility, ShelfManager.Instance.ShowRenameFileOption, ShelfManager.Instance.ShowDeleteOption));

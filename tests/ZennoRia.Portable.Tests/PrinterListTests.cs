@@ -22,12 +22,13 @@ namespace ZennoRia.Portable.Tests
         [Fact]
         public void DiscoveredPrintersFillTheList()
         {
+            Printers.All[0].Firmware = "1.1.5";
             PrinterListItem cube3 = Start();
             Assert.Equal(new[] { "Workshop Cube", "Studio Pro" }, Settings.Printers.Select(p => p.PrinterName));
             Assert.Equal(("Cube 3", "Printing", true, true, 50.0, "1 hours 35 minutes"), (cube3.PrinterType, cube3.PrinterStatus, cube3.IsCurrentlyPrinting, cube3.DisplayPrintProgress, cube3.PrintCompletePercentage, cube3.TimeRemaining));
             Assert.Equal((80.0, "#FFFF0000", "Red", "PLA"), (cube3.LeftCartridge.CartLevel, cube3.LeftCartridge.ColorCode, cube3.LeftCartridge.ColorName, cube3.LeftCartridge.MaterialType));
             Assert.Equal((0.0, "Transparent", "Unavailable", null), (cube3.RightCartridge.CartLevel, cube3.RightCartridge.ColorCode, cube3.RightCartridge.ColorName, cube3.RightCartridge.MaterialType));
-            Assert.Equal(("On", "On", "210", "205", "Off", "workshop", "1.1", true), (cube3.PartFan, cube3.PrintjetFan, cube3.LeftHeater, cube3.RightHeater, cube3.Bluetooth, cube3.Wifi, cube3.Firmware, cube3.FirmwareUpdateAvailable));
+            Assert.Equal(("On", "On", "210", "205", "Off", "workshop", "1.1.5", true), (cube3.PartFan, cube3.PrintjetFan, cube3.LeftHeater, cube3.RightHeater, cube3.Bluetooth, cube3.Wifi, cube3.Firmware, cube3.FirmwareUpdateAvailable));
 
             PrinterListItem pro = Settings.Printers[1];
             Assert.Equal(("CubePro", "Idle", false, "Blue", "ABS", false), (pro.PrinterType, pro.PrinterStatus, pro.DisplayPrintProgress, pro.LeftCartridge.ColorName, pro.LeftCartridge.MaterialType, pro.RightCartridge.IsAvailable));
@@ -52,6 +53,17 @@ namespace ZennoRia.Portable.Tests
             var connection = PrinterConnectionManager.Instance;
             Assert.Equal(new[] { "No printer was found." }, Messages);
             Assert.Empty(Settings.Printers);
+        }
+
+        [Fact]
+        public void ResponsesForAPrinterNotInTheListChangeNothing()
+        {
+            Start();
+            Settings.Printers.RemoveAt(0);
+            Manager.ExecuteGetCartridgeInfoCmd(0);
+            Manager.ExecuteGetBuildStatusCmd(0);
+            Printers.All[0].Rename("Garage Cube");
+            Assert.Equal(new[] { "Studio Pro" }, Settings.Printers.Select(p => p.PrinterName));
         }
 
         [Fact]
@@ -109,7 +121,12 @@ namespace ZennoRia.Portable.Tests
             Assert.Equal("Idle", Settings.Printers[0].PrinterStatus);
             connection.IsTransferInProgress = true;
             Printers.All[0].EndTransfer(false, setupFailed: true);
-            Assert.Equal(new[] { "File transfer failed.", "File transfer failed." }, Messages);
+            Settings.CurrentPrinter = Settings.Printers[1];
+            connection.IsTransferInProgress = true;
+            Printers.All[1].EndTransfer(false);
+            Assert.False(connection.IsTransferInProgress);
+            Assert.Equal(new[] { "File transfer failed.", "File transfer failed.", "File transfer failed." }, Messages);
+            Settings.CurrentPrinter = Settings.Printers[0];
 
             connection.IsTransferInProgress = true;
             Printers.All[0].ReportTransferProgress(10);

@@ -58,11 +58,13 @@ namespace ZennoRia.Portable.Tests
             Assert.Equal(new[] { "cup" }, Shelf.AllModels.Select(m => m.ModelName));
 
             Shelf.SearchMode = true;
+            Shelf.AddModelfFromNorvirex(Model("jug", "/ann/jug", ModelSourceTypes.Norvirex));
+            Assert.NotNull(Shelf.GetModelItem("jug"));
             Shelf.SearchShelf("CU");
             Shelf.AddModelfFromNorvirex(Model("bowl", "/ann/bowl", ModelSourceTypes.Norvirex));
             Assert.Equal(new[] { "cup" }, Names());
             Shelf.SearchMode = false;
-            Assert.Equal(new[] { "bowl", "cup", "vase" }, Names());
+            Assert.Equal(new[] { "bowl", "cup", "jug", "vase" }, Names());
         }
 
         [Fact]
@@ -84,6 +86,24 @@ namespace ZennoRia.Portable.Tests
         }
 
         [Fact]
+        public void AddingAndDeletingDuringASearchReachTheWholeShelf()
+        {
+            Shelf.LoadAllModels(this);
+            ModelItem gear = Model("gear", "/m/gear.stl");
+            Shelf.AddModelsFromLocalSource(gear);
+            Shelf.AddModelsFromLocalSource(Model("cup", "/m/cup.stl"));
+            Shelf.SearchMode = true;
+            Shelf.SearchShelf("gear");
+            Shelf.AddModelsFromLocalSource(Model("gearbox", "/m/gearbox.stl"));
+            Assert.Equal(new[] { "cup", "gear", "gearbox" }, ((IEnumerable<ModelItem>)stored).Select(m => m.ModelName).OrderBy(n => n));
+            Shelf.SelectedModels.Add(gear);
+            Shelf.DeleteSelectedModelsFromShelf();
+            Shelf.SearchMode = false;
+            Assert.Equal(new[] { "cup", "gearbox" }, Names());
+            Assert.Equal(2, ((IEnumerable<ModelItem>)stored).Count());
+        }
+
+        [Fact]
         public void ClearingSyncedModels()
         {
             Shelf.LoadAllModels(this);
@@ -101,11 +121,13 @@ namespace ZennoRia.Portable.Tests
             SettingsManager.Instance.UserName = null;
             Shelf.ClearNorvirexData("bob");
             Assert.Equal(new[] { "gear", "vase" }, Names());
+            Assert.Equal(new[] { "gear" }, Shelf.AllModels.Select(m => m.ModelName));
 
             Shelf.GetAllModelItemAtIndex(1).IsModelAvailable = false;
             Shelf.AddModelsFromLocalSource(new ModelItem { ModelName = "broken", ModelPath = "/m/x", NotSupported = true, Geometry = new ModelGeometry() });
             Shelf.ClearPartiallySyncedNorvirexData();
             Assert.Equal(new[] { "broken", "gear" }, Names());
+            Assert.True(Shelf.GetAllModelItemAtIndex(0).Clone().NotSupported);
         }
 
         [Fact]
@@ -129,7 +151,8 @@ namespace ZennoRia.Portable.Tests
             Shelf.CadFilterMode = false;
             Assert.Equal(new[] { "Gearbox" }, Shelf.AllModels.Select(m => m.ModelName));
             Shelf.PrintFilterMode = false;
-            Assert.Null(Shelf.AllModels);
+            Assert.Empty(Shelf.AllModels);
+            Shelf.ClearSelectedModels();
         }
 
         [Fact]

@@ -345,7 +345,8 @@ namespace ZennoRia.Portable.DataModel
                 PrintSize = this.PrintSize,
                 StatusImage = this.StatusImage,
                 ObjectFillPercent = this.ObjectFillPercent,
-                ColorsUsed = this.ColorsUsed
+                ColorsUsed = this.ColorsUsed,
+                NotSupported = this.NotSupported
             };
         }
     }
