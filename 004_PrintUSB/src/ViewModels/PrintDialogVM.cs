@@ -80,7 +80,7 @@ namespace PrintUSB.ViewModels
                 printDialogVM.PrinterCapabilities[printer] = new ObservableCollection<PrinterCapabilitesOptions>();
 
                 // Convert the printer capabilities string into a memorystream for deserialization
-                byte[] byteArray = Encoding.ASCII.GetBytes(printerCapabilitiesString);
+                byte[] byteArray = Encoding.UTF8.GetBytes(printerCapabilitiesString);
                 using (var stream = new MemoryStream(byteArray))
                 {
                     // Deserialize the XML printer capabilities
