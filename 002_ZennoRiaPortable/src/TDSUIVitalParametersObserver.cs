@@ -362,8 +362,8 @@ namespace ZennoRia.Portable
         private int GetCurrentPrinter(NORLAVEXWinDevice printer)
         {
             // Returns -1 when no list entry has the device's hardware id. The cartridge, build
-            // status and rename handlers then return; the others index Printers with the result
-            // directly, so an unknown device reaches the catch blocks in the dispatcher.
+            // status, rename and FMODEL1 info handlers then stop; the others index Printers with
+            // the result directly, so an unknown device reaches the catch blocks in the dispatcher.
             int index = -1;
             foreach (PrinterListItem printerListItem in _settingsManager.Printers)
             {
@@ -399,6 +399,10 @@ namespace ZennoRia.Portable
                         case NORLAVEXWinDeviceTypeId.CUBE2:
                             NORLAVEXWinCube2Printer cube2Printer = new NORLAVEXWinCube2Printer(cmdIdentifier.GetDeviceIndex());
                             int listIndex = GetCurrentPrinter(cube2Printer);
+                            if (listIndex == -1)
+                            {
+                                break;
+                            }
                             _settingsManager.Printers[listIndex].Wifi = cube2Printer.GetWifiSsid();
                             _settingsManager.Printers[listIndex].Firmware = cube2Printer.GetFirmwareVersion();
                             // Wi-Fi and firmware are written here for FMODEL1. HandleDeviceInfo

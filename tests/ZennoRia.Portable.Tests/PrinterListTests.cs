@@ -62,6 +62,7 @@ namespace ZennoRia.Portable.Tests
             Settings.Printers.RemoveAt(0);
             Manager.ExecuteGetCartridgeInfoCmd(0);
             Manager.ExecuteGetBuildStatusCmd(0);
+            Manager.ExecuteGetDeviceInfoCmd(3);
             Printers.All[0].Rename("Garage Cube");
             Assert.Equal(new[] { "Studio Pro" }, Settings.Printers.Select(p => p.PrinterName));
         }
