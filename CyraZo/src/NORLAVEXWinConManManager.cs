@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 namespace CyraZo
 {
     public partial class NORLAVEXWinConManManager : IDisposable
@@ -127,48 +128,46 @@ namespace CyraZo
         unsafe public void ExecuteStartDeviceDiscoveryCmd()
         {
             // Discovery commands take no argument, so null is passed in place of a handle block.
-            void* null2 = null;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqi(Module1.kow(pConMan), null2);
+            Module1.kqi(Module1.kow(pConMan), null);
         }
 
         unsafe public void ExecuteStopDeviceDiscoveryCmd()
         {
-            void* null2 = null;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqj(Module1.kow(pConMan), null2);
+            Module1.kqj(Module1.kow(pConMan), null);
         }
 
         unsafe public void ExecuteGetAllDevicePropertiesCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.koz(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.koz(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetDeviceInfoCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpb(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kpb(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetCartridgeInfoCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.koy(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.koy(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetBuildStatusCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpe(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kpe(Module1.kow(pConMan), pDeviceHandle);
         }
 
         /// <summary>
@@ -176,26 +175,26 @@ namespace CyraZo
         /// </summary>
         unsafe public void ExecuteBuildAbortCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpd(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kpd(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteBuildResumeCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqq(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqq(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteBuildPauseCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqp(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqp(Module1.kow(pConMan), pDeviceHandle);
         }
 
         /// <summary>
@@ -203,74 +202,74 @@ namespace CyraZo
         /// </summary>
         unsafe public void ExecuteBuildStatusCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpe(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kpe(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteToggleLightCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqs(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqs(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetExtruderTempCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqt(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqt(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetDeviceStateCommand(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqm(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqm(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteDeviceConnectCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqk(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kqk(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteDeviceDisconnectCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kql(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kql(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteDeviceWakeupCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqv(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqv(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteFileTransferAbortCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqr(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqr(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteHeartbeatCmd(int deviceHandle)
         {
-            int* pDeviceHandle = (int*)Module1.@new((uint)sizeof(int));
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
             *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqw(Module1.kow(pConMan), (void*)pDeviceHandle);
+            Module1.kqw(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteDisconnectAllConnectionCmd()
@@ -285,11 +284,11 @@ namespace CyraZo
         /// </summary>
         unsafe public void ExecuteGetSensorLogCountCmd(int deviceHandle, double timeStamp)
         {
-            NORLAVEXGetSensorLogCountMetaData* pLif = (NORLAVEXGetSensorLogCountMetaData*)Module1.@new((uint)sizeof(NORLAVEXGetSensorLogCountMetaData));
-            pLif->Device_Handle_M = deviceHandle;
-            pLif->timeStamp_M = timeStamp;
+            NORLAVEXGetSensorLogCountMetaData* pMetaData = (NORLAVEXGetSensorLogCountMetaData*)Module1.@new((uint)sizeof(NORLAVEXGetSensorLogCountMetaData));
+            pMetaData->Device_Handle_M = deviceHandle;
+            pMetaData->timeStamp_M = timeStamp;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqy(Module1.kow(pConMan), (void*)pLif);
+            Module1.kqy(Module1.kow(pConMan), pMetaData);
         }
 
         /// <summary>
@@ -297,20 +296,20 @@ namespace CyraZo
         /// </summary>
         unsafe public void ExecuteGetSensorLogsCmd(int deviceHandle, double timeStamp, int maxLogCount)
         {
-            NORLAVEXGetSensorLogsMetaData* pLif = (NORLAVEXGetSensorLogsMetaData*)Module1.@new((uint)sizeof(NORLAVEXGetSensorLogsMetaData));
-            pLif->Device_Handle_M = deviceHandle;
-            pLif->timeStamp_M = timeStamp;
-            pLif->maxSenseLogCount_M = maxLogCount;
+            NORLAVEXGetSensorLogsMetaData* pMetaData = (NORLAVEXGetSensorLogsMetaData*)Module1.@new((uint)sizeof(NORLAVEXGetSensorLogsMetaData));
+            pMetaData->Device_Handle_M = deviceHandle;
+            pMetaData->timeStamp_M = timeStamp;
+            pMetaData->maxSenseLogCount_M = maxLogCount;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kqz(Module1.kow(pConMan), (void*)pLif);
+            Module1.kqz(Module1.kow(pConMan), pMetaData);
         }
 
         unsafe public void ExecutePrinterShutdownCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            pConMan->GetStateScheduler()->ExecutePrinterShutdownCmd(deviceHandle2);
+            pConMan->GetStateScheduler()->ExecutePrinterShutdownCmd(pDeviceHandle);
         }
 
         /// <summary>
@@ -320,13 +319,13 @@ namespace CyraZo
         unsafe public void SetLogLevel(NORLAVEXWinLogLevel logLevel)
         {
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            { Module1.kqf(pConMan, (ConMan.LogLevel)logLevel); }
+            Module1.kqf(pConMan, (ConMan.LogLevel)logLevel);
         }
 
-        unsafe public void DisableLogging([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool logsDisabled)
+        unsafe public void DisableLogging([MarshalAs(UnmanagedType.U1)] bool logsDisabled)
         {
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            { Module1.kqg(pConMan, logsDisabled); }
+            Module1.kqg(pConMan, logsDisabled);
         }
 
         void InvalidateInstance()
@@ -337,7 +336,7 @@ namespace CyraZo
         /// <summary>
         /// Only marks the singleton invalid; the instance field is cleared in Destroy.
         /// </summary>
-        protected virtual void Dispose([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             if (disposing)
             {

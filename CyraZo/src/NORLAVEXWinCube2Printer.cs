@@ -113,8 +113,7 @@ namespace CyraZo
         /// </summary>
         private int GetPrinterBuildTokenIdFromArch()
         {
-            int buildTokenId = 0;
-            return buildTokenId;
+            return 0;
         }
 
         private NORLAVEXWinFDMPrinterState GetPrinterStateFromArch()

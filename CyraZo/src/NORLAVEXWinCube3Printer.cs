@@ -200,7 +200,7 @@ namespace CyraZo
             m_buildStatus.fileName = new string(V1.gie(&(buildStatus->fileName)));
             // Only a raw value of exactly 1 counts as on; every other value, 2 included, reads as
             // off.
-            m_buildStatus.isHeaterOn = (buildStatus->isHeaterOn == 1) ? true : false;
+            m_buildStatus.isHeaterOn = buildStatus->isHeaterOn == 1;
             m_buildStatus.maxHeight = buildStatus->maxHeight;
             m_buildStatus.percentComplete = buildStatus->percentComplete;
             m_buildStatus.timeRemaining = buildStatus->timeRemaining;
@@ -295,14 +295,12 @@ namespace CyraZo
         {
             // Always returns 0 and never touches m_buildTokenId, so only SetPrinterBuildTokenId
             // changes that field.
-            int buildTokenId = 0;
-
-            return buildTokenId;
+            return 0;
         }
 
         int GetBuildJobIDFromArch()
         {
-            m_jobID = (int)V1.kps(V1.hcd(V1.kox(m_pConManManager), (int)GetDeviceHandle()));
+            m_jobID = V1.kps(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_jobID;
         }
@@ -311,7 +309,7 @@ namespace CyraZo
         bool GetIsPrinterFanOnFromArch()
         {
             // Only the exact TDSTRUE value maps to true; every other value reads as off.
-            m_isPrinterFanOn = (V1.kpi(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+            m_isPrinterFanOn = V1.kpi(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPrinterFanOn;
         }
@@ -319,21 +317,21 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsPartsFanOnFromArch()
         {
-            m_isPartsFanOn = (V1.kpj(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+            m_isPartsFanOn = V1.kpj(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPartsFanOn;
         }
 
         int GetLeftPrintJetTempFromArch()
         {
-            m_leftPrintJetTemp = (int)V1.kpm(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = V1.kpm(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_leftPrintJetTemp;
         }
 
         int GetRightPrintJetTempFromArch()
         {
-            m_rightPrintJetTemp = (int)V1.kpn(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = V1.kpn(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_rightPrintJetTemp;
         }
@@ -341,7 +339,7 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsBluetoothOnFromArch()
         {
-            m_isBluetoothOn = (V1.kpq(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+            m_isBluetoothOn = V1.kpq(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isBluetoothOn;
         }
@@ -352,10 +350,10 @@ namespace CyraZo
         /// </summary>
         void GetExtruderTemperaturesFromArch()
         {
-            m_leftPrintJetTemp = (int)V1.kpm(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightPrintJetTemp = (int)V1.kpn(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_leftTargetPrintJetTemp = (int)V1.kpo(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightTargetPrintJetTemp = (int)V1.kpp(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = V1.kpm(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = V1.kpn(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftTargetPrintJetTemp = V1.kpo(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightTargetPrintJetTemp = V1.kpp(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
         }
     }
 }

@@ -182,7 +182,7 @@ namespace CyraZo
             m_buildStatus.deviceState = (NORLAVEXWinFDMPrinterState)buildStatus->deviceState;
             m_buildStatus.fileName = new string(V1.gie(&(buildStatus->fileName)));
             // Only a raw value of exactly 1 counts as on; every other value reads as off.
-            m_buildStatus.isHeaterOn = (buildStatus->isHeaterOn == 1) ? true : false;
+            m_buildStatus.isHeaterOn = buildStatus->isHeaterOn == 1;
             m_buildStatus.maxHeight = buildStatus->maxHeight;
             m_buildStatus.percentComplete = buildStatus->percentComplete;
             m_buildStatus.timeRemaining = buildStatus->timeRemaining;
@@ -270,9 +270,7 @@ namespace CyraZo
         int GetPrinterBuildTokenIdFromArch()
         {
             // Always returns 0 and never touches m_buildTokenId.
-            int buildTokenId = 0;
-
-            return buildTokenId;
+            return 0;
         }
 
         [return: MarshalAs(UnmanagedType.U1)]
@@ -280,7 +278,7 @@ namespace CyraZo
         {
             // The property queries here go through igc rather than the hcd used by the Cube3
             // class; only the exact TDSTRUE value maps to true.
-            m_isPrinterFanOn = (V1.krg(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+            m_isPrinterFanOn = V1.krg(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPrinterFanOn;
         }
@@ -288,21 +286,21 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsPartsFanOnFromArch()
         {
-            m_isPartsFanOn = (V1.krh(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+            m_isPartsFanOn = V1.krh(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPartsFanOn;
         }
 
         int GetLeftPrintJetTempFromArch()
         {
-            m_leftPrintJetTemp = (int)V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_leftPrintJetTemp;
         }
 
         int GetRightPrintJetTempFromArch()
         {
-            m_rightPrintJetTemp = (int)V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_rightPrintJetTemp;
         }
@@ -310,7 +308,7 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsBluetoothOnFromArch()
         {
-            m_isBluetoothOn = (V1.kro(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE) ? true : false;
+            m_isBluetoothOn = V1.kro(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isBluetoothOn;
         }
@@ -321,10 +319,10 @@ namespace CyraZo
         /// </summary>
         void GetExtruderTemperaturesFromArch()
         {
-            m_leftPrintJetTemp = (int)V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightPrintJetTemp = (int)V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_leftTargetPrintJetTemp = (int)V1.krm(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightTargetPrintJetTemp = (int)V1.krn(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftTargetPrintJetTemp = V1.krm(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightTargetPrintJetTemp = V1.krn(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
         }
     }
 }

@@ -3,12 +3,11 @@ using ConMan;
 namespace CyraZo {
     unsafe public class NORLAVEXWinDeviceAddedUIObserver
     {
-        public virtual void UpdateActionDeviceAddedUIObserver(int devieHandle)
+        public virtual void UpdateActionDeviceAddedUIObserver(int deviceHandle)
         {
-            // The printer built here is kept in a local only and dropped when the method returns;
-            // what remains is the side effect of its constructor polling the device.
-            NORLAVEXWinCube3Printer printer = null;
-            printer = new NORLAVEXWinCube3Printer(devieHandle);
+            // The printer built here is dropped at once; what remains is the side
+            // effect of its constructor polling the device.
+            new NORLAVEXWinCube3Printer(deviceHandle);
         }
     }
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 namespace CyraZo
 {
     public partial class NORLAVEXWinEkocyclePrinter : NORLAVEXWinFDMPrinterDevice
@@ -64,8 +65,7 @@ namespace CyraZo
 
         public virtual int GetPrinterBuildTokenId()
         {
-            int buildTokenID = m_buildTokenId;
-            return buildTokenID;
+            return m_buildTokenId;
         }
         public virtual void SetPrinterBuildTokenId(int deviceBuildTokenId)
         {
@@ -78,8 +78,7 @@ namespace CyraZo
 
         public virtual string GetWifiSsid()
         {
-            string wifiSsid = m_wifiSsid;
-            return wifiSsid;
+            return m_wifiSsid;
         }
 
         public virtual void SetFirmwareVersion(string firmwareVersion)
@@ -89,32 +88,29 @@ namespace CyraZo
 
         public virtual string GetFirmwareVersion()
         {
-            string firmwareVersion = m_firmwareVersion;
-            return firmwareVersion;
+            return m_firmwareVersion;
         }
 
-        public void SetIsPrinterFanOn([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool flag)
+        public void SetIsPrinterFanOn([MarshalAs(UnmanagedType.U1)] bool flag)
         {
             m_isPrinterFanOn = flag;
         }
 
-        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        [return: MarshalAs(UnmanagedType.U1)]
         public bool GetIsPrinterFanOn()
         {
-            bool isPrinterFanOn = m_isPrinterFanOn;
-            return isPrinterFanOn;
+            return m_isPrinterFanOn;
         }
 
-        public void SetIsPartsFanOn([global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)] bool flag)
+        public void SetIsPartsFanOn([MarshalAs(UnmanagedType.U1)] bool flag)
         {
             m_isPartsFanOn = flag;
         }
 
-        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        [return: MarshalAs(UnmanagedType.U1)]
         public bool GetIsPartsFanOn()
         {
-            bool isPartsFanOn = m_isPartsFanOn;
-            return isPartsFanOn;
+            return m_isPartsFanOn;
         }
 
         unsafe public void SetLeftPrintJetTemp(int* temperature)
@@ -124,8 +120,7 @@ namespace CyraZo
 
         public int GetLeftPrintJetTemp()
         {
-            int leftPrintJetTemp = m_leftPrintJetTemp;
-            return leftPrintJetTemp;
+            return m_leftPrintJetTemp;
         }
 
         unsafe public void SetRightPrintJetTemp(int* temperature)
@@ -135,8 +130,7 @@ namespace CyraZo
 
         public int GetRightPrintJetTemp()
         {
-            int rightPrintJetTemp = m_rightPrintJetTemp;
-            return rightPrintJetTemp;
+            return m_rightPrintJetTemp;
         }
         unsafe public void SetLeftTargetPrintJetTemp(int* temperature)
         {
@@ -145,8 +139,7 @@ namespace CyraZo
 
         public int GetLeftTargetPrintJetTemp()
         {
-            int leftPrintJetTemp = m_leftTargetPrintJetTemp;
-            return leftPrintJetTemp;
+            return m_leftTargetPrintJetTemp;
         }
 
         unsafe public void SetRightTargetPrintJetTemp(int* temperature)
@@ -156,8 +149,7 @@ namespace CyraZo
 
         public int GetRightTargetPrintJetTemp()
         {
-            int rightPrintJetTemp = m_rightTargetPrintJetTemp;
-            return rightPrintJetTemp;
+            return m_rightTargetPrintJetTemp;
         }
 
         /// <summary>
@@ -165,14 +157,13 @@ namespace CyraZo
         /// </summary>
         unsafe public void SetIsBluetoothOn(bool* isBluetoothOn)
         {
-            m_isBluetoothOn = ((*(sbyte*)isBluetoothOn != 0) ? true : false);
+            m_isBluetoothOn = *(sbyte*)isBluetoothOn != 0;
         }
 
-        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        [return: MarshalAs(UnmanagedType.U1)]
         public bool GetIsBluetoothOn()
         {
-            bool isBluetoothOn = m_isBluetoothOn;
-            return isBluetoothOn;
+            return m_isBluetoothOn;
         }
 
         unsafe public void SetTotalRecycledBottles(int* count)
@@ -182,8 +173,7 @@ namespace CyraZo
 
         public int GetTotalRecycledBottles()
         {
-            int totalRecycledBottles = m_totalRecycledBottles;
-            return totalRecycledBottles;
+            return m_totalRecycledBottles;
         }
 
         /// <summary>
@@ -194,29 +184,27 @@ namespace CyraZo
         /// </summary>
         unsafe public void SetBuildStatus(ConMan.NORLAVEXBuildStatusInfo* buildStatus)
         {
-            m_buildStatus.jobID = (uint)(*(global::System.Int32*)buildStatus);
-            m_buildStatus.currentHeight = *(global::System.Single*)((byte*)buildStatus + 44);
-            m_buildStatus.deviceState = (NORLAVEXWinFDMPrinterState)(*(global::System.Int32*)((byte*)buildStatus + 28));
+            m_buildStatus.jobID = (uint)(*(int*)buildStatus);
+            m_buildStatus.currentHeight = *(float*)((byte*)buildStatus + 44);
+            m_buildStatus.deviceState = (NORLAVEXWinFDMPrinterState)(*(int*)((byte*)buildStatus + 28));
             m_buildStatus.fileName = new string(Module1.gie((std.bp*)((byte*)buildStatus + 4)));
             // Only the exact value 1 means the heater is on; any other value, including 2, gives
             // false.
-            m_buildStatus.isHeaterOn = ((*(global::System.Int32*)((byte*)buildStatus + 52) == 1) ? true : false);
-            m_buildStatus.maxHeight = *(global::System.Single*)((byte*)buildStatus + 40);
-            m_buildStatus.percentComplete = *(global::System.Int32*)((byte*)buildStatus + 48);
-            m_buildStatus.timeRemaining = *(global::System.Int32*)((byte*)buildStatus + 36);
-            m_buildStatus.totalTime = *(global::System.Int32*)((byte*)buildStatus + 32);
+            m_buildStatus.isHeaterOn = *(int*)((byte*)buildStatus + 52) == 1;
+            m_buildStatus.maxHeight = *(float*)((byte*)buildStatus + 40);
+            m_buildStatus.percentComplete = *(int*)((byte*)buildStatus + 48);
+            m_buildStatus.timeRemaining = *(int*)((byte*)buildStatus + 36);
+            m_buildStatus.totalTime = *(int*)((byte*)buildStatus + 32);
         }
 
         public string GetBuildFileName()
         {
-            string buildFileName = m_buildFileName;
-            return buildFileName;
+            return m_buildFileName;
         }
 
         public int GetBuildJobID()
         {
-            int jobID = m_jobID;
-            return jobID;
+            return m_jobID;
         }
         /// <summary>
         /// Refreshes every cached property from the native layer in this order. Each reader stores
@@ -254,42 +242,42 @@ namespace CyraZo
         {
             // The same allocate, copy and dispatch pattern repeats in every Execute method below;
             // only the native entry point differs.
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.koz(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.koz(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetDeviceInfoCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpb(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kpb(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetCartridgeInfoCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.koy(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.koy(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecuteGetBuildStatusCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpe(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kpe(Module1.kow(pConMan), pDeviceHandle);
         }
 
         unsafe public void ExecutePrintCancelCmd(int deviceHandle)
         {
-            int* deviceHandle2 = (int*)Module1.@new((uint)sizeof(int));
-            *deviceHandle2 = deviceHandle;
+            int* pDeviceHandle = (int*)Module1.@new(sizeof(int));
+            *pDeviceHandle = deviceHandle;
             ConMan.NORLAVEXConManManager* pConMan = Module1.kok(ConMan.LogLevel.L_INFO);
-            Module1.kpd(Module1.kow(pConMan), (void*)deviceHandle2);
+            Module1.kpd(Module1.kow(pConMan), pDeviceHandle);
         }
 
         /// <summary>
@@ -297,57 +285,47 @@ namespace CyraZo
         /// </summary>
         private int GetPrinterBuildTokenIdFromArch()
         {
-            int buildTokenID = 0;
-            return buildTokenID;
+            return 0;
         }
 
         unsafe private int GetBuildJobIDFromArch()
         {
             m_jobID = Module1.ksd(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle()));
-            int jobID = m_jobID;
-            return jobID;
+            return m_jobID;
         }
 
-        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        [return: MarshalAs(UnmanagedType.U1)]
         unsafe private bool GetIsPrinterFanOnFromArch()
         {
             // Only TDSTRUE maps to true; every other native value reads as off.
-            bool isPrinterFanOn = ((Module1.krt(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle())) == ConMan.TDSBOOL.TDSTRUE) ? true : false);
-            m_isPrinterFanOn = isPrinterFanOn;
-            bool isPrinterFanOn2 = m_isPrinterFanOn;
-            return isPrinterFanOn2;
+            m_isPrinterFanOn = Module1.krt(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle())) == ConMan.TDSBOOL.TDSTRUE;
+            return m_isPrinterFanOn;
         }
 
-        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        [return: MarshalAs(UnmanagedType.U1)]
         unsafe private bool GetIsPartsFanOnFromArch()
         {
-            bool isPartsFanOn = ((Module1.kru(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle())) == ConMan.TDSBOOL.TDSTRUE) ? true : false);
-            m_isPartsFanOn = isPartsFanOn;
-            bool isPartsFanOn2 = m_isPartsFanOn;
-            return isPartsFanOn2;
+            m_isPartsFanOn = Module1.kru(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle())) == ConMan.TDSBOOL.TDSTRUE;
+            return m_isPartsFanOn;
         }
 
         unsafe private int GetLeftPrintJetTempFromArch()
         {
             m_leftPrintJetTemp = Module1.krx(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle()));
-            int leftPrintJetTemp = m_leftPrintJetTemp;
-            return leftPrintJetTemp;
+            return m_leftPrintJetTemp;
         }
 
         unsafe private int GetRightPrintJetTempFromArch()
         {
             m_rightPrintJetTemp = Module1.kry(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle()));
-            int rightPrintJetTemp = m_rightPrintJetTemp;
-            return rightPrintJetTemp;
+            return m_rightPrintJetTemp;
         }
 
-        [return: global::System.Runtime.InteropServices.MarshalAs(global::System.Runtime.InteropServices.UnmanagedType.U1)]
+        [return: MarshalAs(UnmanagedType.U1)]
         unsafe private bool GetIsBluetoothOnFromArch()
         {
-            bool isBluetoothOn = ((Module1.ksb(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle())) == ConMan.TDSBOOL.TDSTRUE) ? true : false);
-            m_isBluetoothOn = isBluetoothOn;
-            bool isBluetoothOn2 = m_isBluetoothOn;
-            return isBluetoothOn2;
+            m_isBluetoothOn = Module1.ksb(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle())) == ConMan.TDSBOOL.TDSTRUE;
+            return m_isBluetoothOn;
         }
 
         /// <summary>
@@ -365,8 +343,7 @@ namespace CyraZo
         unsafe private int GetTotalRecycledBottlesFromArch()
         {
             m_totalRecycledBottles = Module1.kse(Module1.izk(Module1.kox(m_pConManManager), GetDeviceHandle()));
-            int totalRecycledBottles = m_totalRecycledBottles;
-            return totalRecycledBottles;
+            return m_totalRecycledBottles;
         }
 
     }

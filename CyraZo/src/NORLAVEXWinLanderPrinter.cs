@@ -41,8 +41,7 @@ namespace CyraZo
 
         public virtual int GetPrinterBuildTokenId()
         {
-            int buildTokenID = m_buildTokenId;
-            return buildTokenID;
+            return m_buildTokenId;
         }
 
         public virtual void SetPrinterBuildTokenId(int deviceBuildTokenId)
@@ -52,8 +51,7 @@ namespace CyraZo
 
         public virtual NORLAVEXWinLanderPrinterState GetLanderDeviceState()
         {
-            NORLAVEXWinLanderPrinterState printerState = m_printerState;
-            return printerState;
+            return m_printerState;
         }
 
         public virtual void SetLanderDeviceState(NORLAVEXWinLanderPrinterState state)
@@ -68,8 +66,7 @@ namespace CyraZo
 
         public virtual string GetWifiSsid()
         {
-            string wifiSsid = m_wifiSsid;
-            return wifiSsid;
+            return m_wifiSsid;
         }
 
         public virtual void SetFirmwareVersion(string firmwareVersion)
@@ -79,8 +76,7 @@ namespace CyraZo
 
         public virtual string GetFirmwareVersion()
         {
-            string firmwareVersion = m_firmwareVersion;
-            return firmwareVersion;
+            return m_firmwareVersion;
         }
 
         /// <summary>
@@ -88,8 +84,7 @@ namespace CyraZo
         /// </summary>
         private int GetPrinterBuildTokenIdFromArch(int deviceIndex)
         {
-            int buildTokenID = 0;
-            return buildTokenID;
+            return 0;
         }
 
         /// <summary>

@@ -35,8 +35,7 @@ namespace CyraZo
         }
         public virtual int GetPrinterBuildTokenId()
         {
-            int buildTokenID = m_buildTokenId;
-            return buildTokenID;
+            return m_buildTokenId;
         }
 
         public virtual void SetPrinterBuildTokenId(int deviceBuildTokenId)
@@ -49,8 +48,7 @@ namespace CyraZo
         }
         public virtual string GetWifiSsid()
         {
-            string wifiSsid = m_wifiSsid;
-            return wifiSsid;
+            return m_wifiSsid;
         }
         public virtual void SetFirmwareVersion(string firmwareVersion)
         {
@@ -58,8 +56,7 @@ namespace CyraZo
         }
         public virtual string GetFirmwareVersion()
         {
-            string firmwareVersion = m_firmwareVersion;
-            return firmwareVersion;
+            return m_firmwareVersion;
         }
         /// <summary>
         /// Reads the count for m_printerId, which holds the handle stored during construction.
@@ -74,8 +71,7 @@ namespace CyraZo
 
         private int GetPrinterBuildTokenIdFromArch(int deviceIndex)
         {
-            int buildTokenID = 0;
-            return buildTokenID;
+            return 0;
         }
         private void UpdatePrinterFromArch(int deviceHandle)
         {
