@@ -85,7 +85,6 @@ namespace ZennoRia.Portable
                 case NORLAVEXWinDeviceTypeId.CUBE3:
                     result = "Cube 3";
                     break;
-                // The CubeTec enum value is shown under the name "CubePro".
                 case NORLAVEXWinDeviceTypeId.CUBEPRO:
                     // Model names are fixed literals and are not taken from the localization
                     // resources.

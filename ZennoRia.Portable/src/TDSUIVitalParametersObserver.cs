@@ -390,9 +390,7 @@ namespace ZennoRia.Portable
             switch (cmdIdentifier.GetCmd())
             {
                 case NORLAVEXWinCmdRespType.GET_DEVICE_INFO_RESP:
-                    NORLAVEXWinConManManager manager = NORLAVEXWinConManManager.GetInstance();
-                    NORLAVEXWinDeviceTypeId id = manager.GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
@@ -434,9 +432,7 @@ namespace ZennoRia.Portable
                     }
                     break;
                 case NORLAVEXWinCmdRespType.GET_DEVICE_STATE_RESP:
-                    NORLAVEXWinConManManager manager2 = NORLAVEXWinConManManager.GetInstance();
-                    NORLAVEXWinDeviceTypeId id2 = manager2.GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id2)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
@@ -470,19 +466,17 @@ namespace ZennoRia.Portable
                     }
                     break;
                 case NORLAVEXWinCmdRespType.GET_CARTRIDGE_INFO_RESP:
-                    NORLAVEXWinConManManager manager3 = NORLAVEXWinConManManager.GetInstance();
-                    NORLAVEXWinDeviceTypeId id3 = manager3.GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id3)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
                         case NORLAVEXWinDeviceTypeId.CUBE3:
-                            NORLAVEXWinCube3Printer printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
-                            HandleCartridgeInfo(printer.GetDeviceHandle());
+                            NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
+                            HandleCartridgeInfo(cube3Printer.GetDeviceHandle());
                             break;
                         case NORLAVEXWinDeviceTypeId.CUBEPRO:
-                            NORLAVEXWinCubeProPrinter printer2 = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
-                            HandleCartridgeInfo(printer2.GetDeviceHandle());
+                            NORLAVEXWinCubeProPrinter cubeProPrinter = new NORLAVEXWinCubeProPrinter(cmdIdentifier.GetDeviceIndex());
+                            HandleCartridgeInfo(cubeProPrinter.GetDeviceHandle());
                             break;
                     }
                     break;
@@ -492,12 +486,10 @@ namespace ZennoRia.Portable
                     PrinterConnectionManager.Instance.IsTransferInProgress = false;
                     break;
                 case NORLAVEXWinCmdRespType.DEVICE_NOT_FOUND_RESP:
-                    NORLAVEXWinConManManager manager5 = NORLAVEXWinConManManager.GetInstance();
-                    NORLAVEXWinDeviceTypeId id5 = manager5.GetDeviceType(cmdIdentifier.GetDeviceIndex());
                     // Stays -1 for types other than Cube 3 and CubePro, so no list entry with a
                     // real handle matches.
                     int transferringPrinterHandle = -1;
-                    switch (id5)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.CUBE3:
                             NORLAVEXWinCube3Printer cube3Printer = new NORLAVEXWinCube3Printer(cmdIdentifier.GetDeviceIndex());
@@ -568,9 +560,7 @@ namespace ZennoRia.Portable
                         {
                             PrinterConnectionManager.Instance.IsTransferSuccessful = false;
                         }
-                        NORLAVEXWinConManManager manager4 = NORLAVEXWinConManManager.GetInstance();
-                        NORLAVEXWinDeviceTypeId id4 = manager4.GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                        switch (id4)
+                        switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                         {
                             case NORLAVEXWinDeviceTypeId.CUBE3:
                                 // Progress is read for the currently selected printer's handle,
@@ -608,9 +598,7 @@ namespace ZennoRia.Portable
                         
                     break;
                 case NORLAVEXWinCmdRespType.GET_ALL_DEVICE_RESP:
-                    NORLAVEXWinConManManager manager6 = NORLAVEXWinConManManager.GetInstance();
-                    NORLAVEXWinDeviceTypeId id6 = manager6.GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id6)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
@@ -641,9 +629,7 @@ namespace ZennoRia.Portable
                     }
                     break;
                 case NORLAVEXWinCmdRespType.GET_ALL_EXTRUDER_TEMP_RESP:
-                    NORLAVEXWinConManManager manager7 = NORLAVEXWinConManManager.GetInstance();
-                    NORLAVEXWinDeviceTypeId id7 = manager7.GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id7)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.Unknown:
                             return;
@@ -672,8 +658,7 @@ namespace ZennoRia.Portable
                     }
                     break;
                 case NORLAVEXWinCmdRespType.BUILD_STATUS_RESP:
-                    NORLAVEXWinDeviceTypeId id8 = NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex());
-                    switch (id8)
+                    switch (NORLAVEXWinConManManager.GetInstance().GetDeviceType(cmdIdentifier.GetDeviceIndex()))
                     {
                         case NORLAVEXWinDeviceTypeId.Unknown:
                             return;

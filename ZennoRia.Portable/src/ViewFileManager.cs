@@ -139,8 +139,8 @@ namespace ZennoRia.Portable
                 // Rename needs a non-sample model whose name differs from SampleFileName, while
                 // delete only needs a non-sample model. With no selection the options are left as
                 // they are.
-                ShelfManager.Instance.ShowRenameFileOption = (Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName) ? true : false;
-                ShelfManager.Instance.ShowDeleteOption = (Model.ModelSourceType == ModelSourceTypes.Sample) ? false : true;
+                ShelfManager.Instance.ShowRenameFileOption = Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName;
+                ShelfManager.Instance.ShowDeleteOption = Model.ModelSourceType != ModelSourceTypes.Sample;
             }
 
             // At the first position Previous is never offered, and Next is hidden when there is
@@ -174,8 +174,8 @@ namespace ZennoRia.Portable
             // Re-evaluated on every call, even when the index did not move.
             if (ShelfManager.Instance.IsViewFileMode)
             {
-                ShelfManager.Instance.ShowRenameFileOption = (Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName) ? true : false;
-                ShelfManager.Instance.ShowDeleteOption = (Model.ModelSourceType == ModelSourceTypes.Sample) ? false : true;
+                ShelfManager.Instance.ShowRenameFileOption = Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName;
+                ShelfManager.Instance.ShowDeleteOption = Model.ModelSourceType != ModelSourceTypes.Sample;
             }
         }
 
@@ -195,8 +195,8 @@ namespace ZennoRia.Portable
             }
             if (ShelfManager.Instance.IsViewFileMode)
             {
-                ShelfManager.Instance.ShowRenameFileOption = (Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName) ? true : false;
-                ShelfManager.Instance.ShowDeleteOption = (Model.ModelSourceType == ModelSourceTypes.Sample )? false : true;
+                ShelfManager.Instance.ShowRenameFileOption = Model.ModelSourceType != ModelSourceTypes.Sample && Model.ModelName != SampleFileName;
+                ShelfManager.Instance.ShowDeleteOption = Model.ModelSourceType != ModelSourceTypes.Sample;
             }
         }
 
