@@ -1,8 +1,5 @@
 using ConMan;
 using System.Runtime.InteropServices;
-using static CyraZo.ExternAssign;
-using std;
-using NORLAVEXWinExceptions;
 using NORLAVEXWinExtern = CyraZo.ExternAssign;
 namespace CyraZo
 {
@@ -41,7 +38,7 @@ namespace CyraZo
             {
                 // The manager pointer is fetched before the handle check, so even an object built
                 // with a negative handle holds it.
-                m_pConManManager = V1.kok(LogLevel.ERR);
+                m_pConManManager = Module1.kok(LogLevel.ERR);
 
                 // A negative handle yields a usable object with no handle or device type set and
                 // no state polled; it counts as valid, so nothing is disposed.
@@ -197,7 +194,7 @@ namespace CyraZo
             m_buildStatus.deviceState = (NORLAVEXWinFDMPrinterState)buildStatus->deviceState;
             // The file name is copied into a new managed string rather than kept as a pointer into
             // the unmanaged struct.
-            m_buildStatus.fileName = new string(V1.gie(&(buildStatus->fileName)));
+            m_buildStatus.fileName = new string(Module1.gie(&(buildStatus->fileName)));
             // Only a raw value of exactly 1 counts as on; every other value, 2 included, reads as
             // off.
             m_buildStatus.isHeaterOn = buildStatus->isHeaterOn == 1;
@@ -256,7 +253,7 @@ namespace CyraZo
             *value = deviceHandle;
             // Each command asks for the manager afresh instead of using m_pConManManager, and it
             // uses the handle passed in, not this object's own handle.
-            V1.koz(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.koz(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecuteGetDeviceInfoCmd(int deviceHandle)
@@ -264,7 +261,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.kpb(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.kpb(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecuteGetCartridgeInfoCmd(int deviceHandle)
@@ -272,7 +269,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.koy(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.koy(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecuteGetBuildStatusCmd(int deviceHandle)
@@ -280,7 +277,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.kpe(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.kpe(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecutePrintCancelCmd(int deviceHandle)
@@ -288,7 +285,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.kpd(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.kpd(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         int GetPrinterBuildTokenIdFromArch()
@@ -300,7 +297,7 @@ namespace CyraZo
 
         int GetBuildJobIDFromArch()
         {
-            m_jobID = V1.kps(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_jobID = Module1.kps(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_jobID;
         }
@@ -309,7 +306,7 @@ namespace CyraZo
         bool GetIsPrinterFanOnFromArch()
         {
             // Only the exact TDSTRUE value maps to true; every other value reads as off.
-            m_isPrinterFanOn = V1.kpi(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
+            m_isPrinterFanOn = Module1.kpi(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPrinterFanOn;
         }
@@ -317,21 +314,21 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsPartsFanOnFromArch()
         {
-            m_isPartsFanOn = V1.kpj(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
+            m_isPartsFanOn = Module1.kpj(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPartsFanOn;
         }
 
         int GetLeftPrintJetTempFromArch()
         {
-            m_leftPrintJetTemp = V1.kpm(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = Module1.kpm(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_leftPrintJetTemp;
         }
 
         int GetRightPrintJetTempFromArch()
         {
-            m_rightPrintJetTemp = V1.kpn(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = Module1.kpn(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_rightPrintJetTemp;
         }
@@ -339,7 +336,7 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsBluetoothOnFromArch()
         {
-            m_isBluetoothOn = V1.kpq(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
+            m_isBluetoothOn = Module1.kpq(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isBluetoothOn;
         }
@@ -350,10 +347,10 @@ namespace CyraZo
         /// </summary>
         void GetExtruderTemperaturesFromArch()
         {
-            m_leftPrintJetTemp = V1.kpm(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightPrintJetTemp = V1.kpn(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_leftTargetPrintJetTemp = V1.kpo(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightTargetPrintJetTemp = V1.kpp(V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = Module1.kpm(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = Module1.kpn(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftTargetPrintJetTemp = Module1.kpo(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightTargetPrintJetTemp = Module1.kpp(Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle()));
         }
     }
 }

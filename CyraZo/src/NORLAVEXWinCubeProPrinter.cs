@@ -1,8 +1,5 @@
 using ConMan;
-using std;
 using System.Runtime.InteropServices;
-using NORLAVEXWinExceptions;
-using static CyraZo.ExternAssign;
 using NORLAVEXWinExtern = CyraZo.ExternAssign;
 
 namespace CyraZo
@@ -39,7 +36,7 @@ namespace CyraZo
 
             try
             {
-                m_pConManManager = V1.kok(LogLevel.ERR);
+                m_pConManManager = Module1.kok(LogLevel.ERR);
 
                 // A negative handle yields a usable object with no handle or device type set and
                 // no state polled; it counts as valid, so nothing is disposed.
@@ -180,7 +177,7 @@ namespace CyraZo
         {
             m_buildStatus.currentHeight = buildStatus->currentHeight;
             m_buildStatus.deviceState = (NORLAVEXWinFDMPrinterState)buildStatus->deviceState;
-            m_buildStatus.fileName = new string(V1.gie(&(buildStatus->fileName)));
+            m_buildStatus.fileName = new string(Module1.gie(&(buildStatus->fileName)));
             // Only a raw value of exactly 1 counts as on; every other value reads as off.
             m_buildStatus.isHeaterOn = buildStatus->isHeaterOn == 1;
             m_buildStatus.maxHeight = buildStatus->maxHeight;
@@ -232,7 +229,7 @@ namespace CyraZo
             *value = deviceHandle;
             // Each command asks for the manager afresh, and it uses the handle passed in, not this
             // object's own handle.
-            V1.koz(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.koz(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecuteGetDeviceInfoCmd(int deviceHandle)
@@ -240,7 +237,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.kpb(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.kpb(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecuteGetCartridgeInfoCmd(int deviceHandle)
@@ -248,7 +245,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.koy(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.koy(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecuteGetBuildStatusCmd(int deviceHandle)
@@ -256,7 +253,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.kpe(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.kpe(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         public void ExecutePrintCancelCmd(int deviceHandle)
@@ -264,7 +261,7 @@ namespace CyraZo
             int* value = (int*)NORLAVEXWinExtern.@new(sizeof(int));
 
             *value = deviceHandle;
-            V1.kpd(V1.kow(V1.kok(LogLevel.ERR)), value);
+            Module1.kpd(Module1.kow(Module1.kok(LogLevel.ERR)), value);
         }
 
         int GetPrinterBuildTokenIdFromArch()
@@ -278,7 +275,7 @@ namespace CyraZo
         {
             // The property queries here go through igc rather than the hcd used by the Cube3
             // class; only the exact TDSTRUE value maps to true.
-            m_isPrinterFanOn = V1.krg(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
+            m_isPrinterFanOn = Module1.krg(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPrinterFanOn;
         }
@@ -286,21 +283,21 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsPartsFanOnFromArch()
         {
-            m_isPartsFanOn = V1.krh(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
+            m_isPartsFanOn = Module1.krh(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isPartsFanOn;
         }
 
         int GetLeftPrintJetTempFromArch()
         {
-            m_leftPrintJetTemp = V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = Module1.krk(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_leftPrintJetTemp;
         }
 
         int GetRightPrintJetTempFromArch()
         {
-            m_rightPrintJetTemp = V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = Module1.krl(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle()));
 
             return m_rightPrintJetTemp;
         }
@@ -308,7 +305,7 @@ namespace CyraZo
         [return: MarshalAs(UnmanagedType.U1)]
         bool GetIsBluetoothOnFromArch()
         {
-            m_isBluetoothOn = V1.kro(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
+            m_isBluetoothOn = Module1.kro(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle())) == TDSBOOL.TDSTRUE;
 
             return m_isBluetoothOn;
         }
@@ -319,10 +316,10 @@ namespace CyraZo
         /// </summary>
         void GetExtruderTemperaturesFromArch()
         {
-            m_leftPrintJetTemp = V1.krk(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightPrintJetTemp = V1.krl(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_leftTargetPrintJetTemp = V1.krm(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
-            m_rightTargetPrintJetTemp = V1.krn(V1.igc(V1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftPrintJetTemp = Module1.krk(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightPrintJetTemp = Module1.krl(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle()));
+            m_leftTargetPrintJetTemp = Module1.krm(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle()));
+            m_rightTargetPrintJetTemp = Module1.krn(Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle()));
         }
     }
 }

@@ -19,7 +19,7 @@ namespace CyraZo
         /// </summary>
         public NORLAVEXManagedBuildStatusInfo GetBuildStatus()
         {
-            SetBuildStatus(&V1.hcd(V1.kox(m_pConManManager), GetDeviceHandle())->buildStatus);
+            SetBuildStatus(&Module1.hcd(Module1.kox(m_pConManManager), GetDeviceHandle())->buildStatus);
             return m_buildStatus;
         }
 
@@ -28,7 +28,7 @@ namespace CyraZo
         /// </summary>
         public int GetFileTransferProgress(int deviceHandle)
         {
-            return V1.hcd(V1.kox(m_pConManManager), deviceHandle)->fileTransferProgress;
+            return Module1.hcd(Module1.kox(m_pConManManager), deviceHandle)->fileTransferProgress;
         }
     }
 
@@ -40,13 +40,13 @@ namespace CyraZo
 
         public NORLAVEXManagedBuildStatusInfo GetBuildStatus()
         {
-            SetBuildStatus(&V1.igc(V1.kox(m_pConManManager), GetDeviceHandle())->buildStatus);
+            SetBuildStatus(&Module1.igc(Module1.kox(m_pConManManager), GetDeviceHandle())->buildStatus);
             return m_buildStatus;
         }
 
         public int GetFileTransferProgress(int deviceHandle)
         {
-            return V1.igc(V1.kox(m_pConManManager), deviceHandle)->fileTransferProgress;
+            return Module1.igc(Module1.kox(m_pConManManager), deviceHandle)->fileTransferProgress;
         }
     }
 
